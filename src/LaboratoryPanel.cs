@@ -1,0 +1,30 @@
+using GuiScripts;
+using PlayerData;
+using UnityEngine;
+
+public class LaboratoryPanel : MonoBehaviour
+{
+   [SerializeField]
+   private ButtonInLaboratory wikiButton;
+   [SerializeField]
+   private ButtonInLaboratory hatShopButton;
+
+   public bool WasAttention { get; private set; }
+
+   public void Init()
+   {
+
+      wikiButton.SetActivityOfButton(PlayerData.PlayerProgressData.IsTypeTutorialScenarioPassed(3));
+      
+   }
+
+   /// <summary>
+   /// Resets the flag each time, so it reports only the state found by this refresh.
+   /// </summary>
+   public void Refresh()
+   {
+      WasAttention = false;
+
+      WasAttention |= wikiButton.SetAttention(PlayerData.PlayerProgressData.AreThereAnyNotShowedTypeCatInWiki());
+   }
+}
