@@ -136,7 +136,7 @@ public class BuyMaxCreatureButton : MonoBehaviour
             return new CreatureBuyInfo {Id = bestId, Price = bestPrice, DbItem = catDbItem};
         }
         // Shows progress towards the price when not even one creature is affordable.
-        PriceFill.fillAmount = Mathf.Clamp01(PlayerData.PlayerResourcesData.Coins / (float)bestPrice);
+        PriceFill.fillAmount = Mathf.Clamp01((float)PlayerData.PlayerResourcesData.Coins / (float)bestPrice);
         Icon.sprite = catDbItem.CatSprite;
         Counter.transform.parent.gameObject.SetActive(false);
         Icon.color = disabledColor;
@@ -174,7 +174,7 @@ public class BuyMaxCreatureButton : MonoBehaviour
             PlayerData.PlayerStatisticData.PlayerStatisticData.ValueOfBoughtCatsForCoins += 1;
             GuiController.Instance.MainGameWindow.RefreshAttentions();
             Analitics.TryBuyCat(TypeMoney.Coin, catInfo.Id, PlayerData.PlayerProgressData.GetCountOfBoughtCat(catInfo.Id, TypeMoney.Coin), true);
-            GameController.Instance.CreateCat(catInfo.Id, CatsLifeZone.GetRandomVector2);
+            GameController.Instance.CreateCat(catInfo.Id, CatsLifeZone.GetRandomVector2, true);
             GameController.Instance.StartShowLightings();
         }
         else

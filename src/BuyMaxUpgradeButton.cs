@@ -1,5 +1,4 @@
 using System;
-using PlayerData;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -80,7 +79,7 @@ public class BuyMaxUpgradeButton : MonoBehaviour
         {
             var up = upgrades[i];
 
-            if(up.TypeOfUpgrade != TypeUpgrade.Creature)
+            if(up.TypeOfUpgrade != UpgradeDBItem.Type.CreatureEarn)
                 continue;
             
             var id = up.ConnectedWithCreature;

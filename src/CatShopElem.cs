@@ -2,7 +2,6 @@ using System;
 using GuiScripts;
 using UnityEngine;
 using UnityEngine.UI;
-using PlayerData;
 using System.Collections.Generic;
 
 public class CatShopElem : MonoBehaviour
@@ -160,7 +159,7 @@ public class CatShopElem : MonoBehaviour
     {
         get
         {
-            return 0;
+            return coinPrice;
         }
     }
 
@@ -216,7 +215,7 @@ public class CatShopElem : MonoBehaviour
 
     private int GetDiamondsPriceForCat(int basePriceDiamond, int countBought)
 	{
-        int priceDiamond = 0;
+        int priceDiamond = basePriceDiamond + (int)(InflationDiamondPrice * countBought);
 
         return priceDiamond;
 	}

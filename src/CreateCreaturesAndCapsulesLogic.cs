@@ -62,7 +62,7 @@ public class CreateCreaturesAndCapsulesLogic
 		{
 			// Takes the old entry out before adding the updated copy, so the capsule is not stored
 			// twice.
-			PlayerData.PlayerResourcesData.GetCapsule(badCapsules[i].Index);
+			PlayerData.PlayerResourcesData.GetCapsule(badCapsules[i].Index, true);
 			PlayerData.PlayerResourcesData.AddNewCapsule(badCapsules[i]);
 		}
 	}

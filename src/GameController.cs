@@ -342,6 +342,14 @@ public class GameController : MonoBehaviour {
 		}
 	}
 
+	public void CallMagnetUsageFinishedEvent()
+	{
+		if (MagnetUsageFinishedEvent != null)
+		{
+			MagnetUsageFinishedEvent();
+		}
+	}
+
 	public void RefreshCats()
 	{
 		catController.DeactivateAllCats ();

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Dordevel.AdvancedAnalytics;
 
 public class InitSceneScript : MonoBehaviour
 {	

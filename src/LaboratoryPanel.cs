@@ -1,5 +1,4 @@
 using GuiScripts;
-using PlayerData;
 using UnityEngine;
 
 public class LaboratoryPanel : MonoBehaviour

@@ -243,7 +243,7 @@ public class MagnetController : MonoBehaviour
 	    {
 		    Id = newCatId,
 		    IdRegion = catDbItem.IdRegion,
-		    Position = isLastCat ? (MyVector3)CatsLifeZone.GetCenterOfZone : newPosition
+		    Position = isLastCat ? (MyVector3)(Vector3)CatsLifeZone.GetCenterOfZone : newPosition
 	    };
 
 	    if (isLastCat)

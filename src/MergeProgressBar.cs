@@ -1,5 +1,4 @@
 using DG.Tweening;
-using PlayerData;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using GuiScripts;
-using PlayerData;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -89,7 +88,7 @@ public class MoneyInformationPanel : MonoBehaviour
                 coinsPerSecondInfoText.color = cps > lastCps ? Color.green : Color.red;
                 if (cps < lastCps)
                 {
-                    PlayerStatisticData.PlayerStatisticData.LowCPSMerged++;
+                    PlayerData.PlayerStatisticData.PlayerStatisticData.LowCPSMerged++;
                 }
                 coinsPerSecondInfoTextTween = coinsPerSecondInfoText.DOColor(Color.white, 1f).SetAutoKill();
                 lastCps = cps;

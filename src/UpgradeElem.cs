@@ -66,8 +66,7 @@ public class UpgradeElem : MonoBehaviour
 
     public float GetCoinsPrice
     {
-        // Always returns 0, whatever the upgrade costs.
-        get { return 0; }
+        get { return upgrade.PriceInCoins; }
     }
 
     public void BuyForCoins()

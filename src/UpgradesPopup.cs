@@ -26,7 +26,7 @@ public class UpgradesPopup : FallAnimationPopup {
     private void ShowUpgradeElements(UpgradeDBItem[] upgrades) {
         int countOpenedCreature = PlayerData.PlayerProgressData.GetCountOpenedCats();
         for (int i = 0; i < upgrades.Length; i++) {
-            if(upgrades[i].TypeOfUpgrade != TypeOfUpgrade.Cat)
+            if(upgrades[i].TypeOfUpgrade != UpgradeDBItem.Type.CreatureEarn)
                 continue;
             // Shows only cat upgrades for opened creatures that the player owns and has not bought
             // yet.
@@ -49,7 +49,7 @@ public class UpgradesPopup : FallAnimationPopup {
         string key = upgradeElem.GetUpgrade().GetKey();
         // The coin price is charged before Buy is called; if coins are short, the no-coins flow
         // runs instead.
-        if (PlayerData.PlayerResourcesData.RemoveMoney(upgradeElem.GetCoinsPrice)) {
+        if (PlayerData.PlayerResourcesData.RemoveMoney(upgradeElem.GetCoinsPrice, TypeMoney.Coin)) {
             GuiController.Instance.MainGameWindow.RefreshAttentions();
             upgradeElem.GetUpgrade().Buy();
             GameController.Instance.CatController.ShowUpgradeAnimationForCats(upgradeElem.GetUpgrade());

@@ -1,5 +1,4 @@
 using System.Collections;
-using BRAROVIK.Shop.GUI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,10 @@
+/// <summary>
+/// The timer queries of the game clock (TimeController).
+/// </summary>
+public interface ITimeController
+{
+    /// <summary>
+    /// The first saved timer of this type, or null.
+    /// </summary>
+    TimerObject GetTimer(TypeTimer typeTimer);
+}
