@@ -27,14 +27,22 @@ public static class GameHost
 
 	public static void RegisterScenes()
 	{
-		SceneManager.RegisterScene("Init", 0, () => Build<InitSceneScript>(null));
+		SceneManager.RegisterScene("Init", 0, () =>
+		{
+			Build<InitSceneScript>(null);
+			// The attribution service's object: a root of its own, since it outlives the scene.
+			new GameObject(nameof(TenjinInitializer)).AddComponent<TenjinInitializer>();
+		});
 		SceneManager.RegisterScene("Loading", 1, () => Build<SceneLoading>(s =>
 		{
 			s.scene = "Comics";
 			s.FakeTimeLoad = 2f;
 		}));
 		SceneManager.RegisterScene("Comics", 2, () => Build<ComicsController>(AddComicPages));
-		SceneManager.RegisterScene("Main", 3, () => Build<MainGameController>(null, typeof(CatsLifeZone),
+		// The double-coins timer's display starts after the game has paid the time away, since its Start
+		// drops a timer that has ended.
+		SceneManager.RegisterScene("Main", 3, () => Build<MainGameController>(
+			main => main.GetComponentInChildren<DoubleCoinsInfoTimer>().transform.SetAsLastSibling(), typeof(CatsLifeZone),
 			typeof(MoneyInformationPanel), typeof(DoubleMoneyManager), typeof(DoubleCoinsInfoTimer),
 			typeof(MergeProgressBar), typeof(MagnetController), typeof(MagnetLauncher)));
 	}
@@ -57,8 +65,8 @@ public static class GameHost
 	}
 
 	/// <summary>
-	/// Runs the frames with a player who, once a game second, turns the comic page, closes the top popup
-	/// with the back key, opens the capsules that have landed, drags a creature onto one of its level and,
+	/// Runs the frames with a player who, once a game second, turns the comic page, answers no to the top
+	/// popup once it has opened, opens the capsules that have landed, drags a creature onto one of its level and,
 	/// while the tutorial asks for it, presses the buy-max button and taps the highest creature ten times.
 	/// </summary>
 	public static void Play(float seconds)
@@ -74,9 +82,10 @@ public static class GameHost
 	{
 		var comics = Object.FindObjectOfType<ComicsController>();
 		if (comics != null) comics.OnNext();
-		if (BasePopup.GetCountPopups > 0)
+		var popup = OpenPopups().LastOrDefault();
+		if (popup != null)
 		{
-			Input.PressKey(KeyCode.Escape);
+			if (popup.GetComponent<CanvasGroup>().interactable) popup.PressNo();
 			return;
 		}
 		var main = Object.FindObjectOfType<MainGameController>();
@@ -115,10 +124,15 @@ public static class GameHost
 		var r = PlayerData.PlayerResourcesData;
 		var cats = r.GetCats().GroupBy(c => c.IdRegion).OrderBy(g => g.Key).Select(g => "r" + g.Key + "[" +
 			string.Join(" ", g.GroupBy(c => c.Id).OrderBy(l => l.Key).Select(l => "L" + l.Key + "x" + l.Count())) + "]");
-		var popups = GuiController.Instance == null ? Enumerable.Empty<string>() : GuiController.Instance
-			.GetPopupController.GetPopupParent.GetComponentsInChildren<BasePopup>().Select(p => p.GetType().Name);
+		var popups = OpenPopups().Select(p => p.GetType().Name);
 		return $"coins {r.Coins:0} (+{r.CoinsPerSecond:0.#}/s) diamonds {r.Diamonds} magnets {r.Magnets} " +
 			$"creatures {string.Join(" ", cats)} capsules {r.GetCountCapsules} popups [{string.Join(" ", popups)}]";
+	}
+
+	private static BasePopup[] OpenPopups()
+	{
+		return GuiController.Instance == null ? new BasePopup[0]
+			: GuiController.Instance.GetPopupController.GetPopupParent.GetComponentsInChildren<BasePopup>();
 	}
 
 	/// <summary>The player leaves: pause and focus loss reach the game, which saves; the prefs are written.</summary>

@@ -355,7 +355,10 @@ public class Cat : MonoBehaviour
                 else if(idNewCat > 5)
                 if(DordevelLocator.getPlugin().IsInterstitialLoaded && AdsBehaviour.CanShowInterstitial)
                 {
-                    DordevelLocator.getPlugin().ShowInterstitial();
+                    if (PlayerData.PlayerResourcesData.NoAds == false)
+                    {
+                        DordevelLocator.getPlugin().ShowInterstitial();
+                    }
                     AdsBehaviour.ResetTimer();
                 }
                 GuiController.Instance.OpenNewCatPopup().SetCatInfo(idNewCat);

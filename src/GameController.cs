@@ -134,10 +134,11 @@ public class GameController : MonoBehaviour {
 		if (savedSyncTime <= 0) {
 			PlayerData.GetSyncTimeOfLastSave = nowSyncTime;
 			return;
-		} else if ((timeOfAbsenceInSec = nowSyncTime - savedSyncTime) < -1) {
+		} else if (TimeController.Instance.GetCurrentTime() - savedSyncTime < -1) {
 			TimeController.Instance.HardSetSyncTime (savedSyncTime);
 			return;
 		}
+		timeOfAbsenceInSec = nowSyncTime - savedSyncTime;
 
 		Debug.Log ("timeOfAbsenceInSec = " + timeOfAbsenceInSec);
 		if (Math.Abs (timeOfAbsenceInSec) < 1) {
@@ -232,7 +233,7 @@ public class GameController : MonoBehaviour {
 		PlayerData.PlayerResourcesData.RemoveAllCatsAndCapsules ();
 		PlayerData.PlayerResourcesData.CoinsPerSecond = 0;
 		// Removing double.MaxValue empties the coin balance whatever its size.
-		PlayerData.PlayerResourcesData.RemoveMoney (double.MaxValue, TypeMoney.Coin);
+		PlayerData.PlayerResourcesData.RemoveMoney (double.MaxValue, TypeMoney.Coin, false, true);
 		PlayerData.PlayerResourcesData.AddMoney (30, TypeMoney.Diamond);
 		PlayerData.PlayerProgressData.ClearProgress ();
 		PlayerData.PlayerProgressData.AddLevelToUniverse (PlayerData.PlayerProgressData.GetActualUniverse);
@@ -241,11 +242,8 @@ public class GameController : MonoBehaviour {
 
 	private void PurchaseCompliteHandler(int count, TypeMoney typeMoney, string id)
 	{
-		// The no-ads product grants no currency, so nothing is added or saved for it.
-		if (id != "com.selrarel.spacecats.offernoads") {
-			PlayerData.PlayerResourcesData.AddMoney (count, typeMoney, false);
-			PlayerData.Save ();	
-		}
+		PlayerData.PlayerResourcesData.AddMoney (count, typeMoney, false);
+		PlayerData.Save ();	
 		GuiController.Instance.MainGameWindow.RefreshAttentions();
 		if (typeMoney == TypeMoney.Diamond 
 			) {

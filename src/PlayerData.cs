@@ -162,7 +162,6 @@ public class PlayerData
         get
         {
             float factor = 1 + 0.3f * PlayerProgressData.GetLevelUniversity(PlayerProgressData.GetActualUniverse);
-            factor *= (TimeController.Instance.GetTimer(TypeTimer.DoubleCoinsTimer) == null) ? 1 : 2;
             return factor;
         }
     }

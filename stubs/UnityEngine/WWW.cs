@@ -15,7 +15,9 @@ namespace UnityEngine
 
         public WWW(string url) { task = Task.Run(() => Fetch(url)); }
 
-        public bool isDone => task.IsCompleted;
+        // Frames run faster than real time here, so a pending download holds the frame (up to 10 s)
+        // rather than using up the game's own time limit.
+        public bool isDone => ((IAsyncResult)task).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(10)) && task.IsCompleted;
         public string error => task.IsFaulted ? task.Exception.GetBaseException().Message : null;
         public string text => task.IsCompletedSuccessfully ? task.Result : "";
         public void Dispose() { }

@@ -1,0 +1,95 @@
+using System.Linq;
+using Dordevel;
+using Dordevel.Purchase;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Wazzapps;
+using Xunit;
+
+public class AdsTests : GameTest
+{
+	private const string NoAdsKey = "com.selrarel.spacecats.offernoads";
+
+	[Fact]
+	public void InterstitialsComeAtMostEvery120SecondsUntilNoAdsIsBoughtAndEventsAreSent()
+	{
+		StartReturningPlayer(0, () =>
+		{
+			OpenCreatures(6);
+			TimeController.Instance.CreateTimer<TimerObject>(TypeTimer.OfferPurchaseNoAdsAnd60Diamonds, 86400d);
+		});
+		Assert.Contains(Amplitude.Instance.Events, e => e.StartsWith("Session_Start"));
+		var ads = WazzappsLocator.getPlugin();
+		OpenAndCloseWiki();
+		Assert.Equal(0, ads.InterstitialsShown);
+		GameHost.RunFrames(120f);
+		OpenAndCloseWiki();
+		OpenAndCloseWiki();
+		Assert.Equal(1, ads.InterstitialsShown);
+
+		GuiController.Instance.MainGameWindow.TryOpenOfferPopup();
+		GameHost.RunFrames(1f);
+		Billing.SetPaid(NoAdsKey);
+		Popup<OfferPurchasePopup>().PressYes();
+		GameHost.RunFrames(1f);
+		Assert.True(PlayerData.PlayerResourcesData.NoAds);
+		Assert.Contains(DordevelLocator.getPlugin().Events, e => e.StartsWith("inapp_purchased"));
+		Assert.Contains(Amplitude.Instance.Events, e => e.StartsWith("Inapp_Bought {type=" + NoAdsKey));
+		Assert.Contains(Tenjin.Events, e => e.StartsWith("transaction " + NoAdsKey));
+		Popup<TakeDiamondGoodsPopup>().PressYes();
+		GameHost.RunFrames(120f);
+		OpenAndCloseWiki();
+		Assert.Equal(1, ads.InterstitialsShown);
+	}
+
+	[Fact]
+	public void NoInterstitialBeforeSixCreaturesAreOpened()
+	{
+		StartReturningPlayer(0, () => OpenCreatures(5));
+		GameHost.RunFrames(120f);
+		OpenAndCloseWiki();
+		Assert.Equal(0, WazzappsLocator.getPlugin().InterstitialsShown);
+	}
+
+	[Fact]
+	public void NoAdsPlayerOpeningANewCreatureSeesNoInterstitial()
+	{
+		StartReturningPlayer(0, () =>
+		{
+			OpenCreatures(6);
+			PlayerData.PlayerResourcesData.NoAds = true;
+			for (int i = 0; i < 2; i++) PlayerData.PlayerResourcesData.AddNewCat(new CatItem { Id = 5 });
+		});
+		GameHost.RunFrames(120f);
+		var cats = GameController.Instance.CatController.GetAllActiveCats().ToArray();
+		var drag = cats[0].GetComponent<CatTapDragLogic>();
+		var onto = new PointerEventData { position = Camera.main.WorldToScreenPoint(cats[1].transform.position) };
+		drag.OnBeginDrag(new PointerEventData { position = Camera.main.WorldToScreenPoint(cats[0].transform.position) });
+		drag.OnDrag(onto);
+		drag.OnEndDrag(onto);
+		GameHost.RunFrames(1f);
+		Assert.Equal(7, PlayerData.PlayerProgressData.GetCountOpenedCats());
+		Assert.Equal(0, DordevelLocator.getPlugin().InterstitialsShown);
+	}
+
+	[Fact]
+	public void AttributionServiceConnectsAtStartAndOnResume()
+	{
+		StartReturningPlayer();
+		EngineHost.SendApplicationPause(false);
+		Assert.Equal(new[] { "OptOut", "Connect", "Connect" }, Tenjin.Events);
+	}
+
+	private static void OpenCreatures(int count)
+	{
+		for (int i = 1; i < count; i++) PlayerData.PlayerProgressData.AddNewCatInRegion(0);
+	}
+
+	private static void OpenAndCloseWiki()
+	{
+		GuiController.Instance.OpenWikiPopup();
+		GameHost.RunFrames(1f);
+		Popup<WikiPopup>().PressNo();
+		GameHost.RunFrames(1f);
+	}
+}
