@@ -15,7 +15,7 @@ public class AdsTests : GameTest
 	{
 		StartReturningPlayer(0, () =>
 		{
-			OpenCreatures(6);
+			SaveCreatures(6);
 			TimeController.Instance.CreateTimer<TimerObject>(TypeTimer.OfferPurchaseNoAdsAnd60Diamonds, 86400d);
 		});
 		Assert.Contains(Amplitude.Instance.Events, e => e.StartsWith("Session_Start"));
@@ -45,7 +45,7 @@ public class AdsTests : GameTest
 	[Fact]
 	public void NoInterstitialBeforeSixCreaturesAreOpened()
 	{
-		StartReturningPlayer(0, () => OpenCreatures(5));
+		StartReturningPlayer(0, () => SaveCreatures(5));
 		GameHost.RunFrames(120f);
 		OpenAndCloseWiki();
 		Assert.Equal(0, WazzappsLocator.getPlugin().InterstitialsShown);
@@ -56,17 +56,13 @@ public class AdsTests : GameTest
 	{
 		StartReturningPlayer(0, () =>
 		{
-			OpenCreatures(6);
+			SaveCreatures(6);
 			PlayerData.PlayerResourcesData.NoAds = true;
 			for (int i = 0; i < 2; i++) PlayerData.PlayerResourcesData.AddNewCat(new CatItem { Id = 5 });
 		});
 		GameHost.RunFrames(120f);
 		var cats = GameController.Instance.CatController.GetAllActiveCats().ToArray();
-		var drag = cats[0].GetComponent<CatTapDragLogic>();
-		var onto = new PointerEventData { position = Camera.main.WorldToScreenPoint(cats[1].transform.position) };
-		drag.OnBeginDrag(new PointerEventData { position = Camera.main.WorldToScreenPoint(cats[0].transform.position) });
-		drag.OnDrag(onto);
-		drag.OnEndDrag(onto);
+		Drag(cats[0], cats[1]);
 		GameHost.RunFrames(1f);
 		Assert.Equal(7, PlayerData.PlayerProgressData.GetCountOpenedCats());
 		Assert.Equal(0, DordevelLocator.getPlugin().InterstitialsShown);
@@ -78,11 +74,6 @@ public class AdsTests : GameTest
 		StartReturningPlayer();
 		EngineHost.SendApplicationPause(false);
 		Assert.Equal(new[] { "OptOut", "Connect", "Connect" }, Tenjin.Events);
-	}
-
-	private static void OpenCreatures(int count)
-	{
-		for (int i = 1; i < count; i++) PlayerData.PlayerProgressData.AddNewCatInRegion(0);
 	}
 
 	private static void OpenAndCloseWiki()

@@ -11,7 +11,7 @@ public class CapsuleTests : GameTest
 	{
 		// A save stamped before 1970 counts as a first session: no offline capsules. 14 creatures leave
 		// room for two.
-		StartReturningPlayer(1e10, () => Moves.Save(cats: Enumerable.Repeat(0, 14)));
+		StartReturningPlayer(1e10, () => SaveCreatures(cats: Enumerable.Repeat(0, 14)));
 		var r = PlayerData.PlayerResourcesData;
 		var progress = GuiController.Instance.MainGameWindow.GetCapsuleProgress;
 		int SecondsShown() => int.Parse(Field<Text>(progress, "timerText").text);
@@ -32,7 +32,7 @@ public class CapsuleTests : GameTest
 		GameHost.RunFrames(0.5f);
 		Assert.Equal(0, r.GetCountCapsules);
 		Assert.Equal(16, r.GetCountCatsById(0));
-		Assert.Equal(16, Moves.Cats(0).Count);
+		Assert.Equal(16, Cats(0).Count);
 		Assert.Empty(Find<MainGameController>().GetComponentsInChildren<Capsule>());
 	}
 }

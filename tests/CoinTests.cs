@@ -10,7 +10,7 @@ public class CoinTests : GameTest
 		// stamped before 1970 counts as a first session's: no offline pay.
 		StartReturningPlayer(1e10, () =>
 		{
-			Moves.Save(opened: 2, cats: new[] { 0, 0, 1 });
+			SaveCreatures(opened: 2, cats: new[] { 0, 0, 1 });
 			PlayerData.PlayerProgressData.BuyUpgrade("upgrade_0");
 			PlayerData.PlayerProgressData.AddLevelToUniverse(0);
 		});
@@ -20,12 +20,12 @@ public class CoinTests : GameTest
 		GameHost.RunFrames(3f);
 		Assert.Equal(3 * r.CoinsPerSecond, r.Coins - coins, 1);
 
-		var cat = Moves.Cats(1).Single();
+		var cat = Cats(1).Single();
 		coins = r.Coins;
-		for (int i = 0; i < 9; i++) Moves.Tap(cat);
+		for (int i = 0; i < 9; i++) Tap(cat);
 		Assert.Equal(9 * 6 * 1.3, r.Coins - coins, 1);
 		Assert.False(Field<CatMoneyGeneratorLogic>(cat, "catMoneyGeneratorLogic").IsX2Effect);
-		Moves.Tap(cat);
+		Tap(cat);
 		// The tenth quick tap pays double and starts the x2 effect for 5 s.
 		Assert.Equal(11 * 6 * 1.3, r.Coins - coins, 1);
 		Assert.True(Field<CatMoneyGeneratorLogic>(cat, "catMoneyGeneratorLogic").IsX2Effect);

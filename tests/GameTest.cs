@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -68,6 +69,49 @@ public abstract class GameTest : IDisposable
 		SaveReturningPlayer(secondsAgo, edit);
 		StartToMain();
 	}
+
+	/// <summary>A first play: the comic's pages turned, up to the Main scene.</summary>
+	protected static void StartNewPlayer()
+	{
+		GameHost.Start();
+		for (int i = 0; i < 100 && Find<ComicsController>() == null; i++) GameHost.RunFrames(0.1f);
+		var comics = Find<ComicsController>();
+		for (int i = 0; i < comics.Parent.childCount; i++) comics.OnNext();
+		GameHost.RunFrames(2f);
+	}
+
+	/// <summary>Starts the game again on the save left by the last run, as the player's next launch.</summary>
+	protected static void Relaunch()
+	{
+		EngineHost.Reset();
+		RestoreStatics();
+		StartToMain();
+	}
+
+	/// <summary>The save's progress (creatures opened in region 0, then region 1) and its creatures by level.</summary>
+	protected static void SaveCreatures(int opened = 1, IEnumerable<int> cats = null)
+	{
+		for (int i = 1; i < opened; i++) PlayerData.PlayerProgressData.AddNewCatInRegion(i / 6);
+		foreach (int id in cats ?? Enumerable.Empty<int>())
+			PlayerData.PlayerResourcesData.AddNewCat(new CatItem { Id = id, IdRegion = id / 6 });
+	}
+
+	protected static List<Cat> Cats(int level) =>
+		GameController.Instance.CatController.GetAllActiveCats().Where(c => !c.IsMergingCat && c.GetId == level).ToList();
+
+	protected static PointerEventData At(Component c) =>
+		new PointerEventData { position = Camera.main.WorldToScreenPoint(c.transform.position) };
+
+	/// <summary>The player drags a creature onto another.</summary>
+	protected static void Drag(Cat cat, Cat onto)
+	{
+		var drag = cat.GetComponent<CatTapDragLogic>();
+		drag.OnBeginDrag(At(cat));
+		drag.OnDrag(At(onto));
+		drag.OnEndDrag(At(onto));
+	}
+
+	protected static void Tap(Cat cat) => cat.GetComponent<CatTapDragLogic>().OnPointerClick(new PointerEventData());
 
 	protected static T Find<T>() where T : Object
 	{

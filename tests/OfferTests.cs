@@ -10,11 +10,6 @@ public class OfferTests : GameTest
 		return Field<TabButtonSpript>(GuiController.Instance.MainGameWindow, "offerPurchaseTab").GetComponent<CanvasGroup>().blocksRaycasts;
 	}
 
-	private static PointerEventData At(Cat cat)
-	{
-		return new PointerEventData { position = Camera.main.WorldToScreenPoint(cat.transform.position) };
-	}
-
 	[Fact]
 	public void AMergeWithSixCreaturesOpenedStartsTheDayLongOfferWhoseTabStaysUntilItEnds()
 	{
@@ -25,10 +20,7 @@ public class OfferTests : GameTest
 		});
 		Assert.False(TabShown());
 		var cats = GameController.Instance.CatController.GetAllActiveCats();
-		var drag = cats[0].GetComponent<CatTapDragLogic>();
-		drag.OnBeginDrag(At(cats[0]));
-		drag.OnDrag(At(cats[1]));
-		drag.OnEndDrag(At(cats[1]));
+		Drag(cats[0], cats[1]);
 		GameHost.RunFrames(4f);
 
 		var popup = Popup<OfferPurchasePopup>();

@@ -9,7 +9,7 @@ public class RegionTests : GameTest
 	[Fact]
 	public void ButtonsShowTheOpenedRegionsAndChoosingOneShowsItsBackgroundAndCreatures()
 	{
-		StartReturningPlayer(0, () => Moves.Save(opened: 7, cats: new[] { 0, 0, 6 }));
+		StartReturningPlayer(0, () => SaveCreatures(opened: 7, cats: new[] { 0, 0, 6 }));
 		var window = GuiController.Instance.MainGameWindow;
 		var buttons = window.GetRegionButtonsController.GetRegionButtons();
 		Assert.Equal(new[] { true, true, false, false, false }, buttons.Select(b => b.gameObject.activeSelf));
@@ -31,7 +31,7 @@ public class RegionTests : GameTest
 	public void LockedRegionPopupShowsTheCreaturesLeftToOpenTheNextRegion()
 	{
 		// Two of region 1's six creatures opened: four more and the first of region 2 are left.
-		StartReturningPlayer(0, () => Moves.Save(opened: 8));
+		StartReturningPlayer(0, () => SaveCreatures(opened: 8));
 		// Nothing in the game opens this popup (RegionButtonsController.ShowLockButton always hides the lock
 		// button): it is made here as a scene would hold it.
 		var go = new GameObject("LockedRegionPopup");

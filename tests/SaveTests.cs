@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -32,7 +31,7 @@ public class SaveTests : GameTest
 	[Fact]
 	public void LeavingDuringTheTutorialSavesNothingAndSetsNoReminder()
 	{
-		TutorialTests.StartNewPlayer();
+		StartNewPlayer();
 		Assert.True(TutorialController.Instance.IsTutorialActive());
 		GameHost.Exit();
 		Assert.False(SaveController.HasSaveGame("Data"));
@@ -70,12 +69,4 @@ public class SaveTests : GameTest
 	private static string Cats() => string.Join(" ", PlayerData.PlayerResourcesData.GetCats().Select(c => c.Id));
 
 	private static string Capsules() => string.Join(" ", PlayerData.PlayerResourcesData.GetCapsulesArray().Select(c => c.Index));
-
-	/// <summary>Starts the game again on the save left by the last run, as the player's next launch.</summary>
-	internal static void Relaunch()
-	{
-		EngineHost.Reset();
-		typeof(GameTest).GetMethod("RestoreStatics", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-		StartToMain();
-	}
 }

@@ -33,7 +33,7 @@ public class SettingsTests : GameTest
 		Assert.Contains("[Application] Quit", Log(Popup<ScaleGrowUpAnimationPopup>().PressYes));
 
 		GameHost.Exit();
-		SaveTests.Relaunch();
+		Relaunch();
 		Assert.Equal(0f, SoundController.Volume);
 		Assert.Equal(0f, Music().volume);
 		GuiController.Instance.OpenSettingsPopup();

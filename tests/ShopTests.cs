@@ -12,7 +12,7 @@ public class ShopTests : GameTest
 		StartReturningPlayer(1e10, () =>
 		{
 			PlayerData.PlayerStatisticData.NewSession();
-			Moves.Save(opened, Enumerable.Repeat(0, creatures));
+			SaveCreatures(opened, Enumerable.Repeat(0, creatures));
 			for (int i = 0; i < boughtFirst; i++) PlayerData.PlayerProgressData.CatWasBought(0, TypeMoney.Coin);
 			PlayerData.PlayerResourcesData.AddMoney(coins, TypeMoney.Coin);
 			PlayerData.PlayerResourcesData.AddMoney(diamonds - 5, TypeMoney.Diamond);

@@ -43,25 +43,5 @@ public class TutorialTests : GameTest
 		Assert.True(PlayerData.PlayerResourcesData.GetCountCapsules > 0);
 	}
 
-	/// <summary>A first play: the comic's pages turned, up to the Main scene.</summary>
-	internal static void StartNewPlayer()
-	{
-		GameHost.Start();
-		for (int i = 0; i < 100 && Find<ComicsController>() == null; i++) GameHost.RunFrames(0.1f);
-		var comics = Find<ComicsController>();
-		for (int i = 0; i < comics.Parent.childCount; i++) comics.OnNext();
-		GameHost.RunFrames(2f);
-	}
-
 	private static Cat[] Cats() => GameController.Instance.CatController.GetAllActiveCats().ToArray();
-
-	private static void Drag(Cat cat, Cat onto)
-	{
-		var drag = cat.GetComponent<CatTapDragLogic>();
-		drag.OnBeginDrag(At(cat));
-		drag.OnDrag(At(onto));
-		drag.OnEndDrag(At(onto));
-	}
-
-	private static PointerEventData At(Cat cat) => new PointerEventData { position = Camera.main.WorldToScreenPoint(cat.transform.position) };
 }
