@@ -25,7 +25,7 @@ public static class GameHost
 		EngineHost.ResetEvent += prefabs.Clear;
 	}
 
-	public static void RegisterScenes()
+	private static void RegisterScenes()
 	{
 		SceneManager.RegisterScene("Init", 0, () =>
 		{

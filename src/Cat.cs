@@ -340,7 +340,7 @@ public class Cat : MonoBehaviour
                 int idNewCat = savesCatItem.Id - i;
                 CatDBItem catDBItem = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, idNewCat);
                 PlayerData.PlayerProgressData.AddNewCatInRegion(catDBItem.IdRegion);
-                if (idNewCat == 3)
+                if (idNewCat == 3 && PlayerData.PlayerResourcesData.NoAds == false)
                 {
                     DordevelLocator.getPlugin().ShowInterstitial();
                 }

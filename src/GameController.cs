@@ -171,8 +171,6 @@ public class GameController : MonoBehaviour {
 				countSeconds2xTime = timeLeft.TotalSeconds;
 				TimeController.Instance.DestroyTimer (timer);
 
-				// Income is recalculated after the timer is destroyed, so the rate no longer
-				// includes its effect.
 				CalculateCoinsPerSecond ();
 
 				//СОБЫТИЕ ЗАКОНЧЕНИЯ ТАЙМЕРА

@@ -17,5 +17,4 @@ public interface IStoreLogic
     string GetProductLocalizedDescriptionById(string key);
     string GetProductLocalizedPriceById(string key);
     void SetSounds(SoundName soundFine, SoundName soundFatal);
-    void RestorePurchases();
 }

@@ -35,7 +35,7 @@ public static class SPlayerPrefs
         PlayerPrefs.SetInt(key, value ? 1 : 0);
     }
 
-    public static int GetInt(string key, int defaultValue = 0)
+    public static int GetInt(string key, int defaultValue)
     {
         return PlayerPrefs.GetInt(key, defaultValue);
     }
@@ -45,7 +45,7 @@ public static class SPlayerPrefs
         PlayerPrefs.SetInt(key, value);
     }
 
-    public static float GetFloat(string key, float defaultValue = 0f)
+    public static float GetFloat(string key, float defaultValue)
     {
         return PlayerPrefs.GetFloat(key, defaultValue);
     }

@@ -56,8 +56,7 @@ public class TimeController : MonoBehaviour, ITimeController
     /// </summary>
     public void HardSetSyncTime(double syncTime)
     {
-        syncOffset = 0;
-        syncOffset = syncTime - GetCurrentTime();
+        syncOffset += syncTime - GetCurrentTime();
     }
 
     public TimerObject GetTimer(TypeTimer typeTimer)
