@@ -1,5 +1,5 @@
 // Stand-in for the Amplitude analytics SDK: Amplitude.Instance logs each event and the user
-// properties with their values and keeps them.
+// properties with their values, and keeps the events.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -19,16 +19,11 @@ public class Amplitude
 
 	public bool logging;
 
-	/// <summary>The API key given to init, or null before it.</summary>
-	public string ApiKey { get; private set; }
 	/// <summary>Events logged, as "name {key=value, …}".</summary>
 	public IReadOnlyList<string> Events => events;
-	/// <summary>The user properties last set.</summary>
-	public IReadOnlyDictionary<string, object> UserProperties { get; private set; }
 
 	public void init(string apiKey)
 	{
-		ApiKey = apiKey;
 		Debug.Log("[Amplitude] init " + apiKey);
 	}
 
@@ -41,7 +36,6 @@ public class Amplitude
 
 	public void setUserProperties(IDictionary<string, object> properties)
 	{
-		UserProperties = new Dictionary<string, object>(properties);
 		Debug.Log("[Amplitude] user properties " + Format(properties));
 	}
 

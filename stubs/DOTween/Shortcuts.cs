@@ -5,6 +5,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using static DG.Tweening.ShortcutExtensions;
 
 namespace DG.Tweening
 {
@@ -58,7 +59,8 @@ namespace DG.Tweening
         static Vector3 Lerp(Vector3 a, Vector3 b, float e) => a + (b - a) * e;
         static float Snap(float v, bool snapping) => snapping ? (float)Math.Round(v) : v;
 
-        static Tweener To(UnityEngine.Object target, float duration, Func<Action<float>> begin) => new Tweener(target, duration, begin);
+        // The one shortcut helper (DOTweenModuleUI and DOTweenModuleSprite use it too).
+        internal static Tweener To(UnityEngine.Object target, float duration, Func<Action<float>> begin) => new Tweener(target, duration, begin);
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
             To(target, duration, () => { var a = target.position; return e => target.position = Lerp(a, endValue, e); });
@@ -147,8 +149,6 @@ namespace DG.Tweening
         static Color Lerp(Color a, Color b, float e) =>
             new Color(a.r + (b.r - a.r) * e, a.g + (b.g - a.g) * e, a.b + (b.b - a.b) * e, a.a + (b.a - a.a) * e);
 
-        static Tweener To(UnityEngine.Object target, float duration, Func<Action<float>> begin) => new Tweener(target, duration, begin);
-
         public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration) =>
             To(target, duration, () => { var a = target.anchoredPosition; return e => target.anchoredPosition = a + (endValue - a) * e; });
 
@@ -174,6 +174,6 @@ namespace DG.Tweening
     public static class DOTweenModuleSprite
     {
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration) =>
-            new Tweener(target, duration, () => { float a = target.color.a; return e => { var c = target.color; c.a = a + (endValue - a) * e; target.color = c; }; });
+            To(target, duration, () => { float a = target.color.a; return e => { var c = target.color; c.a = a + (endValue - a) * e; target.color = c; }; });
     }
 }

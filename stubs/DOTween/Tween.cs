@@ -142,19 +142,17 @@ namespace DG.Tweening
     public class Tweener : Tween
     {
         readonly UnityEngine.Object target;
-        readonly bool hasTarget;
         readonly Func<Action<float>> begin;   // reads the start value, returns the setter of the eased 0..1 progress
         Action<float> set;
 
         internal Tweener(UnityEngine.Object target, float duration, Func<Action<float>> begin) : base(Ease.OutQuad)
         {
             this.target = target;
-            hasTarget = !ReferenceEquals(target, null);
             this.duration = duration;
             this.begin = begin;
         }
 
-        internal override bool TargetGone => hasTarget && target == null;
+        internal override bool TargetGone => !ReferenceEquals(target, null) && target == null;
         protected override void Begin() { if (!TargetGone) set = begin(); }
 
         protected override void Apply(float x)

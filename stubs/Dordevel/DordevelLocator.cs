@@ -25,11 +25,10 @@ namespace Dordevel
 		bool loaded;
 		readonly List<(int frame, Action callback)> pending = new();
 		readonly List<string> events = new();
+		int rewardedVideosShown;
 
 		/// <summary>Interstitials shown so far.</summary>
 		public int InterstitialsShown { get; private set; }
-		/// <summary>Rewarded videos watched so far.</summary>
-		public int RewardedVideosShown { get; private set; }
 		/// <summary>Events sent through SendEvent, as "name: value[, value2]".</summary>
 		public IReadOnlyList<string> Events => events;
 
@@ -76,8 +75,8 @@ namespace Dordevel
 		{
 			if (loaded)
 			{
-				RewardedVideosShown++;
-				Debug.Log("[Ads] rewarded video watched to its end (" + RewardedVideosShown + ")");
+				rewardedVideosShown++;
+				Debug.Log("[Ads] rewarded video watched to its end (" + rewardedVideosShown + ")");
 			}
 			else
 			{

@@ -22,7 +22,7 @@ public static class Tenjin
 		{
 			var go = new GameObject("Tenjin");
 			Object.DontDestroyOnLoad(go);
-			instances[apiKey] = tenjin = go.AddComponent<StandInTenjin>();
+			instances[apiKey] = tenjin = go.AddComponent<BaseTenjin>();
 		}
 		return tenjin;
 	}
@@ -34,26 +34,15 @@ public static class Tenjin
 	}
 }
 
-public abstract class BaseTenjin : MonoBehaviour
+public class BaseTenjin : MonoBehaviour
 {
-	public abstract void Connect();
-	public abstract void OptIn();
-	public abstract void OptOut();
-	public abstract void SendEvent(string eventName);
-	public abstract void SendEvent(string eventName, string eventValue);
-	public abstract void Transaction(string productId, string currencyCode, int quantity, double unitPrice,
-		string transactionId, string receipt, string signature);
-}
+	public void Connect() => Tenjin.Record("Connect");
+	public void OptIn() => Tenjin.Record("OptIn");
+	public void OptOut() => Tenjin.Record("OptOut");
+	public void SendEvent(string eventName) => Tenjin.Record("event " + eventName);
+	public void SendEvent(string eventName, string eventValue) => Tenjin.Record("event " + eventName + ": " + eventValue);
 
-class StandInTenjin : BaseTenjin
-{
-	public override void Connect() => Tenjin.Record("Connect");
-	public override void OptIn() => Tenjin.Record("OptIn");
-	public override void OptOut() => Tenjin.Record("OptOut");
-	public override void SendEvent(string eventName) => Tenjin.Record("event " + eventName);
-	public override void SendEvent(string eventName, string eventValue) => Tenjin.Record("event " + eventName + ": " + eventValue);
-
-	public override void Transaction(string productId, string currencyCode, int quantity, double unitPrice,
+	public void Transaction(string productId, string currencyCode, int quantity, double unitPrice,
 		string transactionId, string receipt, string signature) =>
 		Tenjin.Record($"transaction {productId} {quantity} x {unitPrice} {currencyCode} id={transactionId} receipt={receipt} signature={signature}");
 }

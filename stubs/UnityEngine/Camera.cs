@@ -4,7 +4,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         private static Camera current;
-        public float orthographicSize { get; set; } = 5f;
+        public float orthographicSize => 5f;
 
         // The scene's camera, or a new one (at z = -10, as in a new Unity scene) when there is none.
         public static Camera main

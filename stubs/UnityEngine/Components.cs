@@ -1,7 +1,6 @@
-// Stand-in for the Unity engine: canvas, renderers, text mesh and 2D colliders. Nothing is drawn; they keep their state.
+// Stand-in for the Unity engine: canvas, renderers, text mesh and the 2D circle collider. Nothing is drawn; they keep their state.
 namespace UnityEngine
 {
-    [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour
     {
         public static void ForceUpdateCanvases() { }
@@ -35,23 +34,16 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
-    public class Collider2D : Behaviour
+    // A circle of radius 0.5, scaled by the larger of the object's x and y scales.
+    public class CircleCollider2D : Behaviour
     {
-        protected virtual Vector3 Extents => Vector3.zero;
-        public Bounds bounds => new Bounds(transform.position, Extents * 2);
-    }
-
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius { get; set; } = 0.5f;
-
-        protected override Vector3 Extents
+        public Bounds bounds
         {
             get
             {
                 Vector3 s = transform.lossyScale;
-                float r = radius * System.Math.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
-                return new Vector3(r, r, 0);
+                float d = System.Math.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
+                return new Bounds(transform.position, new Vector3(d, d, 0));
             }
         }
     }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -16,6 +16,6 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => down.Add(key);
 
         // Stand-in only: EngineHost.Step calls this at the end of each frame.
-        public static void EndFrame() => down.Clear();
+        internal static void EndFrame() => down.Clear();
     }
 }

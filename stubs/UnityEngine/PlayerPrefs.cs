@@ -42,7 +42,7 @@ namespace UnityEngine
         }
 
         // Stand-in only: EngineHost.Reset calls this; the next access reads the file again.
-        public static void ForgetCache() { values = null; loadedFrom = null; }
+        internal static void ForgetCache() { values = null; loadedFrom = null; }
 
         private static T Get<T>(string key, T defaultValue) => Values.TryGetValue(key, out object v) && v is T t ? t : defaultValue;
 
@@ -60,7 +60,6 @@ namespace UnityEngine
         {
             var file = Values.GroupBy(kv => kv.Value is int ? "int" : kv.Value is float ? "float" : "string")
                 .ToDictionary(g => g.Key, g => g.ToDictionary(kv => kv.Key, kv => kv.Value));
-            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
             File.WriteAllText(FilePath, JsonSerializer.Serialize(file));
         }
     }

@@ -47,7 +47,8 @@ namespace UnityEngine
             return asset;
         }
 
-        private static Object Placeholder(Type t, string name) =>
+        // A blank Sprite, Texture2D or AudioClip of that name; null for any other type.
+        internal static Object Placeholder(Type t, string name) =>
             t == typeof(Sprite) ? Sprite.Placeholder(name) : t == typeof(Texture2D) ? Texture2D.Placeholder(name)
             : t == typeof(AudioClip) ? AudioClip.Placeholder(name) : null;
 
@@ -58,7 +59,7 @@ namespace UnityEngine
             if (t == typeof(bool)) return e.GetBoolean();
             if (t.IsEnum) return e.ValueKind == JsonValueKind.String ? Enum.Parse(t, e.GetString()) : Enum.ToObject(t, e.GetInt64());
             if (t.IsPrimitive || t == typeof(decimal)) return Convert.ChangeType(e.GetDouble(), t);
-            if (t == typeof(Sprite) || t == typeof(Texture2D) || t == typeof(AudioClip)) return Placeholder(t, e.GetString());
+            if (e.ValueKind == JsonValueKind.String && Placeholder(t, e.GetString()) is Object asset) return asset;
             if (t.IsArray)
             {
                 Array a = Array.CreateInstance(t.GetElementType(), e.GetArrayLength());
@@ -74,21 +75,10 @@ namespace UnityEngine
             }
             foreach (JsonProperty p in e.EnumerateObject())
             {
-                FieldInfo f = Field(t, p.Name);
+                FieldInfo f = Serialized.Field(t, p.Name);
                 if (f != null) f.SetValue(o, Read(p.Value, f.FieldType));
             }
             return o;
-        }
-
-        // A serialized field of t or of a base type: public or [SerializeField], neither static nor [NonSerialized].
-        private static FieldInfo Field(Type t, string name)
-        {
-            for (; t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute))) return f;
-            }
-            return null;
         }
     }
 }

@@ -33,7 +33,7 @@ namespace UnityEngine
         public static Rendering.GraphicsTier activeTier { get; set; }
     }
 
-    public enum SystemLanguage { English = 10, Unknown = 42 }
+    public enum SystemLanguage { Unknown = 42 }
 
     public static class SystemInfo
     {

@@ -14,7 +14,6 @@ namespace Dordevel.Purchase
 
     public class Product
     {
-        public string Id;
         public ProductType Type;
         public string Title;
         public string Description;
@@ -55,7 +54,7 @@ namespace Dordevel.Purchase
             {
                 string[] f = line.Split(',', 5);
                 if (f.Length == 5 && productIds.TryGetValue(f[0], out ProductType type))
-                    products[f[0]] = new Product { Id = f[0], Type = type, Price = decimal.Parse(f[1], CultureInfo.InvariantCulture),
+                    products[f[0]] = new Product { Type = type, Price = decimal.Parse(f[1], CultureInfo.InvariantCulture),
                         CurrencyCode = f[2], Title = f[3], Description = f[4] };
             }
             IsInitialized = true;

@@ -45,6 +45,9 @@ namespace UnityEngine
             return cache[(t, fillOnly)] = list.ToArray();
         }
 
+        // The serialized field of that name (Resources fills an asset's fields by name), or null.
+        internal static FieldInfo Field(Type t, string name) => Array.Find(Fields(t, false), f => f.Name == name);
+
         private static object New(Type t) =>
             t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                 ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
@@ -197,9 +200,7 @@ namespace UnityEngine
                     if (t == typeof(GameObject)) return ((Component)prefab).gameObject;
                     return (prefab as GameObject ?? ((Component)prefab).gameObject).Find(t);
                 }
-                if (t == typeof(Sprite)) return Sprite.Placeholder(name);
-                if (t == typeof(Texture2D)) return Texture2D.Placeholder(name);
-                if (t == typeof(AudioClip)) return AudioClip.Placeholder(name);
+                if (Resources.Placeholder(t, name) is Object asset) return asset;
                 if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return null;
                 if (t.Assembly != engine)
                 {

@@ -12,7 +12,7 @@ namespace UnityEngine
         internal static double nowD => inFixedStep ? fixedTimeD : timeD;
 
         // Inside FixedUpdate, time and deltaTime are the fixed step's, as in Unity.
-        public static float time => (float)(inFixedStep ? fixedTimeD : timeD);
+        public static float time => (float)nowD;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : (float)deltaD;
         public static float unscaledTime => (float)unscaledTimeD;
         public static float unscaledDeltaTime => (float)unscaledDeltaD;

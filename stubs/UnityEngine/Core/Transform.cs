@@ -47,7 +47,7 @@ namespace UnityEngine
             set => localPosition = parentField == null ? value : Div(value - parentField.position, parentField.lossyScale);
         }
 
-        public Transform parent { get => parentField; set => SetParent(value); }
+        public Transform parent => parentField;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine's UI (UnityEngine.UI): components that keep their state; nothing is drawn.
 namespace UnityEngine.UI
 {
-    [RequireComponent(typeof(RectTransform))]
     public class Graphic : MonoBehaviour
     {
-        public virtual Color color { get; set; } = Color.white;
+        public Color color { get; set; } = Color.white;
         public RectTransform rectTransform => GetComponent<RectTransform>();
     }
 
@@ -16,9 +15,9 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public virtual string text { get; set; } = "";
+        public string text { get; set; } = "";
         // Measured as 15 units per character (about half of a 30-point font).
-        public virtual float preferredWidth => (text ?? "").Length * 15f;
+        public float preferredWidth => (text ?? "").Length * 15f;
     }
 
     public class Selectable : MonoBehaviour
