@@ -74,13 +74,15 @@ public class AmplitudeLoader : MonoBehaviour
 			www.Dispose();
 
 			// When the download fails or times out, an empty id is passed, so the cached id may be
-			// used. StoreController is not started on this path.
+			// used. StoreController is started on this path too.
 			InitAmplitude(string.Empty);
+			StoreController.Instance.Init();
 
 			yield break;
 		}
 
 		var av = www.text.Split(new char[] {'\n'});
+		www.Dispose();
 		foreach(string s in av)
 		{
 			// Only lines with exactly two comma-separated fields are read, so any value that
@@ -116,7 +118,6 @@ public class AmplitudeLoader : MonoBehaviour
 		}
 
 		InitAmplitude(!amplitudeData.ContainsKey(amplitudeDataKey) ? string.Empty : amplitudeData[amplitudeDataKey]);
-		// The store is started only after a successful download.
 		StoreController.Instance.Init();
 	}
 

@@ -120,7 +120,7 @@ public class BasePopup : MonoBehaviour, IDisposable
         if (GetCountPopups == 1)
         {
             blurTween?.Kill(); 
-            blurTween = DOVirtual.Float(0, 1, 0.3f, BlurManager.SetBlur).OnComplete(onChageBlurComplite);
+            blurTween = DOVirtual.Float(0, 1, 0.3f, BlurManager.SetBlur).SetUpdate(true).OnComplete(onChageBlurComplite);
             BlurChangedEvent += Show;
         }
         else
@@ -152,8 +152,8 @@ public class BasePopup : MonoBehaviour, IDisposable
                 {
                     skeletonAnimation.skeleton.SetColor(Color.white.SetAlpha(value));
                 }
-            });
-        // SetUpdate(true) runs the fade on unscaled time, so it still finishes while
+            }).SetUpdate(true);
+        // SetUpdate(true) runs the fades on unscaled time, so they still finish while
         // Time.timeScale is 0.
         Cg.DOFade(1, AnimTimeAppear).SetUpdate(true).OnComplete(OnOpenWindowComplete);
     }
@@ -175,7 +175,7 @@ public class BasePopup : MonoBehaviour, IDisposable
                 {
                     skeletonAnimation.skeleton.SetColor(Color.white.SetAlpha(value));
                 }
-            });
+            }).SetUpdate(true);
         Cg.DOFade(0, AnimTimeDisappear).SetUpdate(true).OnComplete(OnCloseWindowComplete);
     }
 
@@ -204,7 +204,7 @@ public class BasePopup : MonoBehaviour, IDisposable
         if (GetCountPopups != 0)
             return;
         blurTween?.Kill();
-        blurTween = DOVirtual.Float(1, 0, 0.3f, BlurManager.SetBlur).OnComplete(onChageBlurComplite);
+        blurTween = DOVirtual.Float(1, 0, 0.3f, BlurManager.SetBlur).SetUpdate(true).OnComplete(onChageBlurComplite);
     }
 
     protected virtual void OnPressYes()

@@ -106,7 +106,7 @@ public class BuyMaxUpgradeButton : MonoBehaviour
             // Income is scored with the creature's current bonus plus this upgrade's bonus, e.g.
             // 10 cps with bonus 2 and upgrade bonus 3 scores 50.
             var cps = catDbItem.CoinPerSecond
-            * (UpgradeDB.GetBonusForCreature(i) + up.Bonus);
+            * (UpgradeDB.GetBonusForCreature(id) + up.Bonus);
 
             // Strict greater-than keeps the first upgrade in list order when two have equal
             // ratios.

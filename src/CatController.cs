@@ -189,7 +189,7 @@ public class CatController : MonoBehaviour
             // Progress plus 0.1; e.g. level 5 of 10 gives 0.6 and a chance of 0.21.
             float progress01 = nextCatId / (float) CatsAndUniversesDB.GetCountCatsInUniverse(PlayerData.PlayerProgressData.GetActualUniverse) + 0.1f;
             float chanceDiamond = progress01 * 0.35f;
-            ShowCat(newCatItem, true);
+            ShowCat(newCatItem, true, extraRandom < chanceDiamond);
 
             // Statistics and the merge count advance only while someone listens to
             // CatsMergedEvent.

@@ -116,6 +116,7 @@ public class CatsRenderingLogic : MonoBehaviour {
             if (value) {
                 this.lightSprite.color = this.lightSprite.color.SetAlpha(0);
                 this.lightSprite.transform.localScale = this.baseScale;
+                this.lightingSequence?.Kill();
                 this.lightingSequence = DOTween.Sequence();
                 this.lightingSequence.Append(this.lightSprite.DOFade(1, 0.3f).SetEase(Ease.InOutQuint));
                 this.lightingSequence.Append(this.lightSprite.DOFade(0, 0.4f).SetEase(Ease.InSine).SetDelay(0.2f));
@@ -181,6 +182,7 @@ public class CatsRenderingLogic : MonoBehaviour {
     private void OnDisable() {
         // Disabling mid-flash hides the light.
         if (this.lightingSequence != null) {
+            this.lightingSequence.Kill();
             this.lightingSequence = null;
             this.lightSprite.enabled = false;
         }

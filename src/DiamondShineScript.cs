@@ -64,6 +64,7 @@ public class DiamondShineScript : MonoBehaviour
     /// </summary>
     private void StartShine()
     {
+        shiningSequence?.Kill();
         myTransform.localScale = myTransform.localEulerAngles = Vector3.zero;
 
         shiningSequence = DOTween.Sequence();

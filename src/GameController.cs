@@ -123,9 +123,6 @@ public class GameController : MonoBehaviour {
 		// shorter one credits coins directly.
 		double inter = 1 * 60 * 60 + savedSyncTime;
 		bool willSendNotif = inter < nowSyncTime;
-		// Raises the current time to at least saved time plus one hour, so every offline grant
-		// counts at least an hour; e.g. a 10-minute absence pays 3600 seconds of income.
-		nowSyncTime	= inter < nowSyncTime ? nowSyncTime : inter;
 
 		Debug.Log("nowSyncTime = " + nowSyncTime + " / "+ new System.DateTime(1970, 1, 1, 0, 0, 0, 0).ToLocalTime().AddSeconds (nowSyncTime));
 		Debug.Log("savedSyncTime = " + savedSyncTime + " / "+ new System.DateTime(1970, 1, 1, 0, 0, 0, 0).ToLocalTime().AddSeconds (savedSyncTime));
@@ -134,11 +131,10 @@ public class GameController : MonoBehaviour {
 		if (savedSyncTime <= 0) {
 			PlayerData.GetSyncTimeOfLastSave = nowSyncTime;
 			return;
-		} else if (TimeController.Instance.GetCurrentTime() - savedSyncTime < -1) {
+		} else if ((timeOfAbsenceInSec = nowSyncTime - savedSyncTime) < -1) {
 			TimeController.Instance.HardSetSyncTime (savedSyncTime);
 			return;
 		}
-		timeOfAbsenceInSec = nowSyncTime - savedSyncTime;
 
 		Debug.Log ("timeOfAbsenceInSec = " + timeOfAbsenceInSec);
 		if (Math.Abs (timeOfAbsenceInSec) < 1) {

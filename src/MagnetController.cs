@@ -152,6 +152,7 @@ public class MagnetController : MonoBehaviour
 				    canUseMagnet = false;
                 
 				    newCatId = r[0].Id + 1;
+				    newPosition = CatsLifeZone.GetRandomVector2;
                 
 				    PlayerData.PlayerResourcesData.RemoveCat(r[0]);
 				    PlayerData.PlayerResourcesData.RemoveCat(r[1]);
@@ -166,6 +167,7 @@ public class MagnetController : MonoBehaviour
 				    {
 					    var catDBItem = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, newCatId);
 					    CreateNewCat(catDBItem);
+					    PlayerData.PlayerStatisticData.PlayerStatisticData.ValueOfMagnetMerges++;
 				    }
 				    
 				    // Keeps the magnet locked for the same length of time as the on-screen
@@ -173,7 +175,6 @@ public class MagnetController : MonoBehaviour
 				    DOVirtual.DelayedCall(animationTime, () =>
 				    {
 					    canUseMagnet = true;
-					    PlayerData.PlayerStatisticData.PlayerStatisticData.ValueOfMagnetMerges++;
 				    });
 
 				    merged = true;

@@ -43,6 +43,15 @@ public class MoneyInformationPanel : MonoBehaviour
         InvokeRepeating("RefreshCoinsPerSecondNoAnim", 0.5f, 0.5f);
     }
 
+    private void OnDestroy()
+    {
+        PlayerData.PlayerResourcesData.CoinsPerSecondChangedEvent -= RefreshCoinsPerSecond;
+        PlayerData.PlayerResourcesData.AddMoneyEvent -= MoneyChanged;
+        PlayerData.PlayerResourcesData.RemoveMoneyEvent -= MoneyChanged;
+
+        PlayerData.PlayerProgressData.LevelUniverseUppedEvent -= RefreshUniverseLevel;
+    }
+
     private void MoneyChanged(double countChanged, TypeMoney typeMoney)
     {
         switch (typeMoney)

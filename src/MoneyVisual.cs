@@ -31,7 +31,7 @@ public class MoneyVisual : MonoBehaviour
     public void SetValue(int value, Color? colorText = null)
     {
         // Whole numbers grouped in thousands with a space, e.g. 12345 shows "12 345".
-        valueMoney.text = $"{value:# ##0}";
+        valueMoney.text = value.ToString("#,0", new System.Globalization.NumberFormatInfo { NumberGroupSeparator = " " });
         valueMoney.color = !colorText.HasValue ? Color.white : colorText.Value;
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 [Serializable]
 public class MyVector3 {
@@ -23,14 +24,13 @@ public class MyVector3 {
     }
 
     public override string ToString() {
-        // Keeps at most three decimals, so the text loses precision and uses the current culture's
-        // decimal mark.
-        return string.Format("{0:0.###},{1:0.###},{2:0.###}", x, y, z);
+        // Keeps at most three decimals, so the text loses precision; the decimal mark is always a
+        // point, whatever the current culture.
+        return string.Format(CultureInfo.InvariantCulture, "{0:0.###},{1:0.###},{2:0.###}", x, y, z);
     }
 
     /// <summary>
-    /// Checks format only; it is parsed with the current culture, so a comma decimal mark breaks
-    /// the split.
+    /// Checks format only; it is parsed with the invariant culture, as ToString writes it.
     /// </summary>
     public static bool TryParse(string buffer) {
         string[] items = buffer.Split(new char[] { ',' });
@@ -40,7 +40,7 @@ public class MyVector3 {
             bool result = true;
             for (int i = 0; i < 3; i++) {
                 float val;
-                result &= float.TryParse(items[i], out val);
+                result &= float.TryParse(items[i], NumberStyles.Float, CultureInfo.InvariantCulture, out val);
             }
             return result;
         }
@@ -51,6 +51,6 @@ public class MyVector3 {
     /// </summary>
     public static MyVector3 Parse(string buffer) {
         string[] items = buffer.Split(new char[] { ',' });
-        return new MyVector3(float.Parse(items[0]), float.Parse(items[1]), float.Parse(items[2]));
+        return new MyVector3(float.Parse(items[0], CultureInfo.InvariantCulture), float.Parse(items[1], CultureInfo.InvariantCulture), float.Parse(items[2], CultureInfo.InvariantCulture));
     }
 }

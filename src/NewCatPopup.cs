@@ -122,8 +122,8 @@ public class NewCatPopup : FallAnimationPopup
             openedCats = 6;
 
         int remaining = 6 - openedCats;
-        remainCreaturesToUnlockAge.text =
-            Localizator.Translate("openNewAgeName" + idRegion, SystemLanguage.Unknown);
+        remainCreaturesToUnlockAge.text = string.Format("{0} {1}", remaining,
+            Localizator.Translate("openNewAgeName" + idRegion, SystemLanguage.Unknown));
         ChangePartOfWindow(0f);
         ageOfCreaturesProgress.RefreshCreatureScroll();
 

@@ -101,6 +101,7 @@ public class OfferPurchasesController : MonoBehaviour
 		}
 		else
 		{
+			BasePopup.CountPopupsChangedEvent -= ChangedCountPopupsHandler;
 			BasePopup.CountPopupsChangedEvent += ChangedCountPopupsHandler;
 		}
 	}
@@ -127,6 +128,7 @@ public class OfferPurchasesController : MonoBehaviour
 			}
 			else
 			{
+				BasePopup.CountPopupsChangedEvent -= ChangedCountPopupsHandler;
 				BasePopup.CountPopupsChangedEvent += ChangedCountPopupsHandler;
 			}
 		});

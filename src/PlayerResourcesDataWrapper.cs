@@ -82,7 +82,7 @@ public class PlayerResourcesDataWrapper
                 sCoins += count;
                 // Coins are forced non-negative after adding, so a negative count cannot leave a
                 // negative coin balance. Diamonds have no such step.
-                sCoins = Mathf.Abs((float) sCoins);
+                sCoins = Math.Abs((double) sCoins);
                 break;
         }
 

@@ -34,6 +34,7 @@ public class ProgressBar : MonoBehaviour
 
     public void StartFilling(float targetAmount, float time, bool withShine, System.Action callBack = null)
     {
+        StopFilling();
         // The sequence's completion snaps both fills exactly to the target, so the bar ends on the
         // requested amount.
         filling = DOTween.Sequence()

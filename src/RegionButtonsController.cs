@@ -107,7 +107,7 @@ public class RegionButtonsController : MonoBehaviour
         {
             // Analytics fire only when the alert goes from hidden to shown, so a repeated check
             // does not report twice.
-            if (!regionButtons[0].IsAttentionActive)
+            if (!regionButtons[0].AttentionObject.activeSelf)
             {
                 Analitics.TheFirstRegionIsFullNotify();
                 regionButtons[0].SetActiveAttention(true);

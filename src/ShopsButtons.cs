@@ -29,10 +29,15 @@ public class ShopsButtons : MonoBehaviour
             buyMaxUpgradeButton.gameObject.SetActive(true);
         }
 
-        // Subscribes without ever unsubscribing, so the progress data keeps a reference to this
+        // Unsubscribed in OnDestroy, so the progress data keeps no reference to a destroyed
         // component.
         PlayerData.PlayerProgressData.OpenedNewCatEvent += RefreshAttentions;
         RefreshAttentions();
+    }
+
+    private void OnDestroy()
+    {
+        PlayerData.PlayerProgressData.OpenedNewCatEvent -= RefreshAttentions;
     }
 
     public void ShowCatsShopButton()

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 public class MergeTests : GameTest
@@ -33,5 +34,35 @@ public class MergeTests : GameTest
 		Assert.NotNull(Popup<NoRoomPopup>());
 		Assert.Equal(2, Cats(5).Count);
 		Assert.Equal(1, PlayerData.PlayerProgressData.GetCountOpenedRegions);
+	}
+
+	[Fact]
+	public void ANewKindsPopupShowsTheCountLeftBesideItsRegion()
+	{
+		StartReturningPlayer(0, () => SaveCreatures(cats: new[] { 0, 0 }));
+		var pair = Cats(0);
+		Drag(pair[0], pair[1]);
+		GameHost.RunFrames(0.5f);
+		Assert.Equal("5 Earth region", Field<Text>(Popup<NewCatPopup>(), "remainCreaturesToUnlockAge").text);
+	}
+
+	[Fact]
+	public void MergesDropDiamondsByChance()
+	{
+		// 32 level-24 creatures of region 4 merge 30 times up to level 28, each time with a chance of
+		// about a third: no diamond at all has a chance of some millionths.
+		StartReturningPlayer(0, () => SaveCreatures(opened: 29, cats: Enumerable.Repeat(24, 32)));
+		GuiController.Instance.MainGameWindow.TryChangeRegion(4);
+		GameHost.RunFrames(1.5f);
+		ulong diamonds = PlayerData.PlayerResourcesData.Diamonds;
+		for (int level = 24; level < 28; level++)
+			for (var pair = Cats(level); pair.Count >= 2; pair = Cats(level))
+			{
+				Drag(pair[0], pair[1]);
+				GameHost.RunFrames(0.6f);
+			}
+		GameHost.RunFrames(3f);
+		Assert.Equal(2, Cats(28).Count);
+		Assert.True(PlayerData.PlayerResourcesData.Diamonds > diamonds);
 	}
 }

@@ -34,6 +34,14 @@ public class MoneyRulesTests : GameTest
 	}
 
 	[Fact]
+	public void AddingCoinsKeepsEveryDigitOfALargeOrFractionalBalance()
+	{
+		r.AddMoney(12345678.25, TypeMoney.Coin);
+		r.AddMoney(0.5, TypeMoney.Coin);
+		Assert.Equal(12345778.75, r.Coins);
+	}
+
+	[Fact]
 	public void HardRemoveTakesWithoutCheckFloorsAtZeroAndReportsTheAmountAsked()
 	{
 		Assert.True(r.RemoveMoney(150, TypeMoney.Coin, hardRemove: true));

@@ -58,4 +58,18 @@ public class OfferTests : GameTest
 		Assert.False(TabShown());
 		Assert.Equal(diamonds + 60, PlayerData.PlayerResourcesData.Diamonds);
 	}
+
+	[Fact]
+	public void KindsOpenedBehindAPopupStartTheOfferOnceWhenItCloses()
+	{
+		StartReturningPlayer(0, () => SaveCreatures(opened: 6));
+		GuiController.Instance.OpenSettingsPopup();
+		GameHost.RunFrames(1f);
+		for (int i = 0; i < 3; i++) PlayerData.PlayerProgressData.AddNewCatInRegion(1);
+		Popup<SettingsPopup>().PressNo();
+		GameHost.RunFrames(2f);
+		Popup<OfferPurchasePopup>().PressNo();
+		GameHost.RunFrames(3f);
+		Assert.Null(Popup<OfferPurchasePopup>());
+	}
 }

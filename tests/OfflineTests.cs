@@ -20,15 +20,15 @@ public class OfflineTests : GameTest
 		double before = Coins;
 		popup.TakeX2Coins();
 		GameHost.RunFrames(0.1f);
-		Assert.InRange(Coins - before, 2 * pay - 1, 2 * pay + 5); // coins are kept as floats
+		Assert.InRange(Coins - before, 2 * pay, 2 * pay + 5); // and what the creatures earn meanwhile
 	}
 
 	[Fact]
-	public void AbsenceUnderAnHourPaysAnHourDirectly()
+	public void AbsenceUnderAnHourPaysItDirectly()
 	{
 		StartReturningPlayer(600, TwoLevel0Creatures);
 		Assert.Null(Popup<StartCollectPopup>());
-		Assert.InRange(Coins, 3600 * 4, 3610 * 4);
+		Assert.InRange(Coins, 600 * 4, 610 * 4);
 	}
 
 	[Fact]

@@ -24,7 +24,8 @@ public class RegionTests : GameTest
 		GameHost.RunFrames(1.5f);
 		Assert.Equal("Background0", Field<Image>(changer, "backGroundAboveImage").sprite.name);
 		Assert.Equal(new[] { 0, 0 }, GameController.Instance.CatController.GetAllActiveCats().Select(c => c.GetId));
-		Assert.Equal(14, Find<MainGameController>().GetComponentsInChildren<Capsule>().Length);
+		// The first visit to region 1 filled region 0 up to 15: its 2 creatures and 13 capsules.
+		Assert.Equal(13, Find<MainGameController>().GetComponentsInChildren<Capsule>().Length);
 	}
 
 	[Fact]

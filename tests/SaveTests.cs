@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -8,7 +9,8 @@ public class SaveTests : GameTest
 	[Fact]
 	public void LeavingSavesAndRemindsAndTheNextStartLoadsThatSave()
 	{
-		StartReturningPlayer();
+		// 50 minutes away fill the field with capsules, so none falls at the next start.
+		StartReturningPlayer(3000);
 		GameHost.RunFrames(1f);
 		Find<MainGameController>().GetComponentsInChildren<Capsule>()[0].OnPointerClick(new PointerEventData());
 		GameHost.RunFrames(1f);
@@ -64,6 +66,26 @@ public class SaveTests : GameTest
 		Assert.Equal(0.25f, timer.GetProgress(1e9));
 		Assert.Equal(1u, save.SaveCount);
 		Assert.Null(SaveController.LoadPrefData<SaveData>("Other"));
+	}
+
+	[Fact]
+	public void PositionsWrittenAsTextReadBackInACommaDecimalCulture()
+	{
+		var culture = CultureInfo.CurrentCulture;
+		var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			string text = new MyVector3(1.5f, -2.25f, 3f).ToString();
+			Assert.True(MyVector3.TryParse(text));
+			var v = MyVector3.Parse(text);
+			Assert.Equal((1.5f, -2.25f, 3f), (v.x, v.y, v.z));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	private static string Cats() => string.Join(" ", PlayerData.PlayerResourcesData.GetCats().Select(c => c.Id));

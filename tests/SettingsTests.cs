@@ -67,4 +67,14 @@ public class SettingsTests : GameTest
 		finally { Console.SetOut(old); }
 		return log.ToString();
 	}
+
+	[Fact]
+	public void APopupOpenedWhileGameTimeIsStoppedStillShows()
+	{
+		StartReturningPlayer();
+		Time.timeScale = 0;
+		GuiController.Instance.OpenSettingsPopup();
+		GameHost.RunFrames(1f);
+		Assert.True(Popup<SettingsPopup>().GetComponent<CanvasGroup>().interactable);
+	}
 }

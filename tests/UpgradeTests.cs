@@ -35,4 +35,21 @@ public class UpgradeTests : GameTest
 		Assert.Equal(4 + 12, resources.CoinsPerSecond);
 		Assert.Equal(0, Spent(Find<BuyMaxUpgradeButton>().BuyClicked));
 	}
+
+	[Fact]
+	public void BuyMaxUpgradeRanksEachUpgradeByTheBonusOfItsOwnCreature()
+	{
+		// Creature 0's upgrade is bought. The list holds creature 1's upgrade first and creature 0's
+		// second; creature 2's upgrade costs 90000, so it gives more per coin than creature 1's.
+		StartReturningPlayer(0, () =>
+		{
+			SaveCreatures(opened: 3, cats: new[] { 0, 1, 2 });
+			PlayerData.PlayerProgressData.BuyUpgrade("upgrade_0");
+			PlayerData.PlayerResourcesData.AddMoney(100000, TypeMoney.Coin);
+		});
+		var list = UpgradeDB.GetList();
+		(list[0], list[1]) = (list[1], list[0]);
+		list[2].PriceInCoins = 90000;
+		Assert.Equal(90000, Spent(Find<BuyMaxUpgradeButton>().BuyClicked));
+	}
 }
