@@ -81,9 +81,9 @@ public class AmplitudeLoader : MonoBehaviour
 			yield break;
 		}
 
-		var av = www.text.Split(new char[] {'\n'});
+		var lines = www.text.Split(new char[] {'\n'});
 		www.Dispose();
-		foreach(string s in av)
+		foreach(string s in lines)
 		{
 			// Only lines with exactly two comma-separated fields are read, so any value that
 			// contains a comma is skipped.

@@ -101,9 +101,9 @@ public static class Analitics
 		// balances.
 		SetMainUsersProperties();
 
-		var pameter = GetNewClearDictionary();
-		pameter.Add("type", idPurchase);
-		Amplitude.Instance.logEvent("Inapp_Bought", pameter);
+		var eventProperties = GetNewClearDictionary();
+		eventProperties.Add("type", idPurchase);
+		Amplitude.Instance.logEvent("Inapp_Bought", eventProperties);
 	}
 
 	/// <summary>

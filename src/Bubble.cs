@@ -23,8 +23,8 @@ public class Bubble : MonoBehaviour
 	public void ShowAt(Vector3 pos, Vector3 scale, Sprite sprite)
 	{
 		gameObject.SetActive (true);
-		GetRenderer ().sprite = sprite;
-		GetRenderer ().color = Color.white;
+		GetImage ().sprite = sprite;
+		GetImage ().color = Color.white;
 		transform.localScale = scale;
 		transform.position = pos;
 		// A call during a running animation restarts it instead of overlapping it.
@@ -32,7 +32,7 @@ public class Bubble : MonoBehaviour
 		sequence = DOTween.Sequence ();
 		sequence.Append (transform.DOScale (scale * 3, 1));
 		sequence.Join (transform.DOMove (transform.position + new Vector3(0,200,0), 1));
-		sequence.Join (GetRenderer().DOColor (new Color(1,1,1,0), 1));
+		sequence.Join (GetImage().DOColor (new Color(1,1,1,0), 1));
 		sequence.OnComplete (() =>
 		{
 			gameObject.SetActive(false);
@@ -41,7 +41,7 @@ public class Bubble : MonoBehaviour
 		sequence.Play ();
 	}
 
-	Image GetRenderer()
+	Image GetImage()
 	{
 		if (image == null)
 		{

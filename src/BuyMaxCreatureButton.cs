@@ -110,27 +110,27 @@ public class BuyMaxCreatureButton : MonoBehaviour
         {
             var count = PlayerData.PlayerProgressData.GetCountOfBoughtCat(i, TypeMoney.Coin);
             price = GetCoinsPriceForCat(i, count);
-            var dbI = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, i);
-            var income = dbI.CoinPerSecond * UpgradeDB.GetBonusForCreature(i);
+            var dbItem = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, i);
+            var income = dbItem.CoinPerSecond * UpgradeDB.GetBonusForCreature(i);
             var tempRating = income / price;
             if (tempRating > bestRating)
             {
                 bestRating = tempRating;
                 bestId = i;
-                catDbItem = dbI;
+                catDbItem = dbItem;
                 countBought = count;
                 bestPrice = price;
             }
         }
 
         PriceLabel.text = GameHelper.FormatPrice(bestPrice, true);
-        var maxCat = GetCountOfCatsToBuy(bestId, countBought);
-        if (maxCat > 0)
+        var countToBuy = GetCountOfCatsToBuy(bestId, countBought);
+        if (countToBuy > 0)
         {
             Icon.sprite = catDbItem.CatSprite;
             Icon.color = enabledColor;
             // GetCountOfCatsToBuy can reach 10, so anything above 9 shows as "9+".
-            Counter.text = maxCat > 9 ? "9+" : maxCat.ToString();
+            Counter.text = countToBuy > 9 ? "9+" : countToBuy.ToString();
             Counter.transform.parent.gameObject.SetActive(true);
             PriceFill.fillAmount = 0;
             return new CreatureBuyInfo {Id = bestId, Price = bestPrice, DbItem = catDbItem};

@@ -67,12 +67,12 @@ public class BuyMaxUpgradeButton : MonoBehaviour
         
         var countOpenedCats = PlayerData.PlayerProgressData.GetCountOpenedCats();
 
-        UpgradeDBItem cheapestDbItem = null;
-        var cheapestIdUpdate = -1;
+        UpgradeDBItem bestDbItem = null;
+        var bestUpgradeIndex = -1;
 
         // Ratio of resulting income to price; any positive ratio beats the starting zero, so an
         // upgrade with zero income is never chosen.
-        var maxMulty = 0f;//the bigger the better
+        var maxRatio = 0f;//the bigger the better
         
         var upgrades = UpgradeDB.GetList();
         for (int i = 0; i < upgrades.Length; i++)
@@ -110,39 +110,39 @@ public class BuyMaxUpgradeButton : MonoBehaviour
 
             // Strict greater-than keeps the first upgrade in list order when two have equal
             // ratios.
-            if (cps / up.PriceInCoins > maxMulty)
+            if (cps / up.PriceInCoins > maxRatio)
             {
-                maxMulty = cps / up.PriceInCoins;
-                cheapestIdUpdate = i;
-                cheapestDbItem = up;
+                maxRatio = cps / up.PriceInCoins;
+                bestUpgradeIndex = i;
+                bestDbItem = up;
             }
         }
 
         // With no candidate, both the icon and price fill groups are hidden and the method returns
         // null.
-        Icon.transform.parent.gameObject.SetActive(cheapestDbItem != null);
-        PriceFill.transform.parent.gameObject.SetActive(cheapestDbItem != null);
+        Icon.transform.parent.gameObject.SetActive(bestDbItem != null);
+        PriceFill.transform.parent.gameObject.SetActive(bestDbItem != null);
 
-        if(cheapestDbItem != null)
+        if(bestDbItem != null)
         {
-            PriceLabel.text = GameHelper.FormatPrice(cheapestDbItem.PriceInCoins);
-            BonusLabel.text = $"x{cheapestDbItem.Bonus}";
+            PriceLabel.text = GameHelper.FormatPrice(bestDbItem.PriceInCoins);
+            BonusLabel.text = $"x{bestDbItem.Bonus}";
 
             var catInfo = CatsAndUniversesDB.GetCatInfo(
                 PlayerData.PlayerProgressData.GetActualUniverse,
-                cheapestDbItem.ConnectedWithCreature);
+                bestDbItem.ConnectedWithCreature);
             
             
-            if (cheapestDbItem.Icon == null)
+            if (bestDbItem.Icon == null)
             {
                 Icon.sprite = catInfo.CatSprite;
             }
             else
             {
-                Icon.sprite = cheapestDbItem.Icon;
+                Icon.sprite = bestDbItem.Icon;
             }
             
-            if (PlayerData.PlayerResourcesData.Coins >= cheapestDbItem.PriceInCoins)
+            if (PlayerData.PlayerResourcesData.Coins >= bestDbItem.PriceInCoins)
             {
                 Icon.color = enabledColor;
                 BonusLabel.color = enabledColor;
@@ -153,9 +153,9 @@ public class BuyMaxUpgradeButton : MonoBehaviour
                 
                 return new UpgradeBuyInfo()
                 {
-                    Id = cheapestIdUpdate,
-                    Price = cheapestDbItem.PriceInCoins,
-                    DbItem = cheapestDbItem
+                    Id = bestUpgradeIndex,
+                    Price = bestDbItem.PriceInCoins,
+                    DbItem = bestDbItem
                 };
                 
             }
@@ -164,7 +164,7 @@ public class BuyMaxUpgradeButton : MonoBehaviour
                 // Fill is the share of the price already held, e.g. 300 coins toward a 1200 price
                 // gives 0.25.
                 PriceFill.fillAmount =
-                    Mathf.Clamp01((float)PlayerData.PlayerResourcesData.Coins / cheapestDbItem.PriceInCoins);
+                    Mathf.Clamp01((float)PlayerData.PlayerResourcesData.Coins / bestDbItem.PriceInCoins);
                 
                 Icon.color = disabledColor;
                 BonusLabel.color = disabledTextColor;

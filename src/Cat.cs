@@ -329,10 +329,10 @@ public class Cat : MonoBehaviour
         if (withPlaySound)
             SoundController.Play2D(catAfterMergeSound);
 
-        int countCatCatned = PlayerData.PlayerProgressData.GetCountOpenedCats();
+        int countOpenedCats = PlayerData.PlayerProgressData.GetCountOpenedCats();
         // Ids are sequential. If the count of opened creatures is 3 and this one has id 5, then
         // ids 3, 4 and 5 are all newly unlocked, handled from the oldest to the newest.
-        int countNewCats = savesCatItem.Id + 1 - countCatCatned;
+        int countNewCats = savesCatItem.Id + 1 - countOpenedCats;
         if (countNewCats > 0)
         {
             for (int i = countNewCats - 1; i >= 0; i--)
@@ -467,7 +467,7 @@ public class Cat : MonoBehaviour
     {
         // Coins start only after two creatures are opened or the first research level is raised
         // above zero.
-        if (PlayerData.PlayerProgressData.GetCountOpenedCats() >= 2 || PlayerData.PlayerProgressData.GetLevelUniversity(0) != 0)
+        if (PlayerData.PlayerProgressData.GetCountOpenedCats() >= 2 || PlayerData.PlayerProgressData.GetLevelUniverse(0) != 0)
         {
             if (catMoneyGeneratorLogic != null)
             {

@@ -67,9 +67,9 @@ public class CatController : MonoBehaviour
                 float creatureCoinsPerSec = activeCats[i].GetCatDBItem.CoinPerSecond * UpgradeDB.GetBonusForCreature(upgrade.ConnectedWithCreature);
                 // Bonus is the multiplier already applied, so dividing recovers the pre-upgrade
                 // rate; e.g. 30/sec with Bonus 1.5 gives 20, shown as a gain of 10.
-                float tmpFirst = creatureCoinsPerSec / upgrade.Bonus;
-                string valueAttendanceString = GameHelper.FormatPrice(creatureCoinsPerSec - tmpFirst, true);
-                activeCats[i].OnUpgraded(string.Format(Dordevel.Localizator.Translate("creature_upgraded_label"), valueAttendanceString));
+                float coinsPerSecBeforeUpgrade = creatureCoinsPerSec / upgrade.Bonus;
+                string gainText = GameHelper.FormatPrice(creatureCoinsPerSec - coinsPerSecBeforeUpgrade, true);
+                activeCats[i].OnUpgraded(string.Format(Dordevel.Localizator.Translate("creature_upgraded_label"), gainText));
             }
         }
     }
@@ -123,13 +123,13 @@ public class CatController : MonoBehaviour
         var readyCats = activeCats.Where(x => !x.IsMergingCat);
         // Groups by level and shuffles the groups, so the pair picked has a random level each
         // time; cat1 and cat2 stay unchanged when no level has two free cats.
-        var pairs = readyCats.GroupBy(x => x.GetId).OrderBy(x => UnityEngine.Random.value);
-        foreach (var pair in pairs)
+        var levelGroups = readyCats.GroupBy(x => x.GetId).OrderBy(x => UnityEngine.Random.value);
+        foreach (var levelGroup in levelGroups)
         {
-            int countCats = pair.Count();
+            int countCats = levelGroup.Count();
             if (countCats >= 2)
             {
-                var cats = pair.ToArray();
+                var cats = levelGroup.ToArray();
                 cat1 = cats[0];
                 cat2 = cats[1];
                 return;

@@ -35,7 +35,7 @@ public class CatMoneyGeneratorLogic : IDisposable
     {
         get
         {
-            float addedCoins = 0;
+            float sum = 0;
             
             while (CatMoneyGeneratorLogic.addedCoins.Count > 0)
             {
@@ -53,10 +53,10 @@ public class CatMoneyGeneratorLogic : IDisposable
 
             foreach (var addedCoin in CatMoneyGeneratorLogic.addedCoins)
             {
-                addedCoins += addedCoin.Value;
+                sum += addedCoin.Value;
             }
             
-            return addedCoins;
+            return sum;
         }
     }
     

@@ -83,9 +83,9 @@ public class CatShopPopup : FallAnimationPopup
         CatDBItem catInfo = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, elem.GetIdCat);
         // Capsules count toward the limit only for region 0; at 16 or more, a purchase outside the
         // tutorial is refused and the no-room popup opens.
-        int freeSpacesForCats = catInfo.IdRegion == 0 ? PlayerData.PlayerResourcesData.GetCountCapsules : 0;
-        freeSpacesForCats += PlayerData.PlayerResourcesData.GetCountCatsByRegion(catInfo.IdRegion);
-        if (freeSpacesForCats >= 16 && !TutorialController.Instance.IsTutorialActive())
+        int occupiedSpacesForCats = catInfo.IdRegion == 0 ? PlayerData.PlayerResourcesData.GetCountCapsules : 0;
+        occupiedSpacesForCats += PlayerData.PlayerResourcesData.GetCountCatsByRegion(catInfo.IdRegion);
+        if (occupiedSpacesForCats >= Constants.MaxNumberOfObjectsInRegion && !TutorialController.Instance.IsTutorialActive())
         {
             GuiController.Instance.OpenNoRoomPopup(elem.GetIdCat, true);
             Close();

@@ -27,10 +27,10 @@ public class CatsLifeZone : MonoBehaviour
         
         // The corners are world points passed to ScreenToWorldPoint. This is only an identity
         // mapping when the canvas units line up with screen pixels.
-        Vector3 glhAreaDownLeft = Camera.main.ScreenToWorldPoint(rectangleCorners[0]);
-        Vector3 glhAreaUpperRight = Camera.main.ScreenToWorldPoint(rectangleCorners[2]);
+        Vector3 zoneDownLeft = Camera.main.ScreenToWorldPoint(rectangleCorners[0]);
+        Vector3 zoneUpperRight = Camera.main.ScreenToWorldPoint(rectangleCorners[2]);
         
-        catsLifeZoneRect = new Rect(glhAreaDownLeft, glhAreaUpperRight - glhAreaDownLeft);
+        catsLifeZoneRect = new Rect(zoneDownLeft, zoneUpperRight - zoneDownLeft);
 
         catsSafeLifeZoneRect = new Rect(current.catsLifeZoneRect);
         // Scaling min and max by 0.4 shrinks the rectangle towards the world origin rather than

@@ -24,7 +24,7 @@ public class CoinObjectScript : MonoBehaviour {
 
     private Transform coinInfoTranform;
 
-    private Image coinIcoSpriteRenderer;
+    private Image coinIcoImage;
     private RectTransform coinIcoRectTransform;
     private RectTransform coinLabelRectTransform;
 
@@ -35,13 +35,13 @@ public class CoinObjectScript : MonoBehaviour {
     public void Init() {
         this.coinInfoTranform = this.coinInfoGameObject.transform;
         this.coinInfoAlpha = this.coinInfoGameObject.GetComponent<CoinObjectInfoAlpha>();
-        this.coinIcoSpriteRenderer = this.coinInfoGameObject.GetComponentInChildren<Image>();
-        this.coinIcoRectTransform = this.coinIcoSpriteRenderer.GetComponent<RectTransform>();
+        this.coinIcoImage = this.coinInfoGameObject.GetComponentInChildren<Image>();
+        this.coinIcoRectTransform = this.coinIcoImage.GetComponent<RectTransform>();
         this.coinLabelRectTransform = this.coinsText.GetComponent<RectTransform>();
     }
 
     public void Show(Vector3 position, float coins, bool isX2Effect) {
-        this.coinIcoSpriteRenderer.sprite = isX2Effect ? this.x2CoinsSprite : this.simpleCoinSprite;
+        this.coinIcoImage.sprite = isX2Effect ? this.x2CoinsSprite : this.simpleCoinSprite;
         this.transform.position = position;
         this.tempCoin = coins;
         // The info object stays hidden while text, colour and offset are set up, and only appears

@@ -56,13 +56,13 @@ public class GOStack<T> where T : Component
     
     private T CreateObject()
     {
-        var promoGo = Object.Instantiate(prefab, parent);
-        var promo = promoGo.GetComponent<T>();
-        objects.AddLast(promo);
+        var newGameObject = Object.Instantiate(prefab, parent);
+        var newObject = newGameObject.GetComponent<T>();
+        objects.AddLast(newObject);
 
         var lastPromo = objects.Last.Value;
         // New objects start inactive so Get can find them as free.
-        lastPromo.gameObject.SetActive(false);
+        newObject.gameObject.SetActive(false);
 
         return objects.Last.Value;
     }

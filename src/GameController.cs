@@ -121,8 +121,8 @@ public class GameController : MonoBehaviour {
 
 		// The saved time plus one hour; an absence longer than that shows the collect popup, a
 		// shorter one credits coins directly.
-		double inter = 1 * 60 * 60 + savedSyncTime;
-		bool willSendNotif = inter < nowSyncTime;
+		double oneHourAfterSave = 1 * 60 * 60 + savedSyncTime;
+		bool willOpenCollectPopup = oneHourAfterSave < nowSyncTime;
 
 		Debug.Log("nowSyncTime = " + nowSyncTime + " / "+ new System.DateTime(1970, 1, 1, 0, 0, 0, 0).ToLocalTime().AddSeconds (nowSyncTime));
 		Debug.Log("savedSyncTime = " + savedSyncTime + " / "+ new System.DateTime(1970, 1, 1, 0, 0, 0, 0).ToLocalTime().AddSeconds (savedSyncTime));
@@ -161,8 +161,8 @@ public class GameController : MonoBehaviour {
 			TimeSpan timeLeft = TimeController.Instance.GetTimeLeft(timer, savedSyncTime);
 			// Time the double-coins timer had left at the last save minus the absence; zero or
 			// less means it ran out while away.
-			double temp = timeLeft.TotalSeconds - timeOfAbsenceInSec;
-			if (temp <= 0) { //таймер закончился во время игры
+			double secondsLeftAfterAbsence = timeLeft.TotalSeconds - timeOfAbsenceInSec;
+			if (secondsLeftAfterAbsence <= 0) { //таймер закончился во время игры
 				// Only the seconds the timer still had are paid at double rate.
 				countSeconds2xTime = timeLeft.TotalSeconds;
 				TimeController.Instance.DestroyTimer (timer);
@@ -198,7 +198,7 @@ public class GameController : MonoBehaviour {
 			return;
 		}
 
-		if (willSendNotif) {
+		if (willOpenCollectPopup) {
 			GuiController.Instance.OpenStartCollectPopup (money);
 		} else {
 			PlayerData.PlayerResourcesData.AddMoney (money, TypeMoney.Coin, false);
@@ -264,8 +264,8 @@ public class GameController : MonoBehaviour {
 
 		guiController.MainGameWindow.GetCapsuleProgress.SetFullImage(!canCreateCapsule);
 
-		float pTime = 10;
-		guiController.MainGameWindow.GetCapsuleProgress.SetFillAmmount(1 - nowTimeTillAddCapusle / pTime, pTime);
+		float capsuleInterval = 10;
+		guiController.MainGameWindow.GetCapsuleProgress.SetFillAmmount(1 - nowTimeTillAddCapusle / capsuleInterval, capsuleInterval);
 
 		guiController.MainGameWindow.GetRegionButtonsController.CheckFullOfTheFirstRegion ();
 
@@ -282,30 +282,30 @@ public class GameController : MonoBehaviour {
 		{
 			nowTimeTillAddCapusle = 0;
 			createCreaturesAndCapsulesLogic.CreateNewCapsule();
-			nowTimeTillAddCapusle = pTime;
+			nowTimeTillAddCapusle = capsuleInterval;
 		}
 	}
 
 	public void CalculateCoinsPerSecond()
 	{
-		float pCoinPerSecond = 0;
-		CatDBItem[] pDbCatItems = CatsAndUniversesDB.GetAllCatInfos (PlayerData.PlayerProgressData.GetActualUniverse);
-		int pCountCatTypes = pDbCatItems.Length;
-		float pBonus;
-		for (int i = 0; i < pCountCatTypes; i++)
+		float coinsPerSecond = 0;
+		CatDBItem[] catInfos = CatsAndUniversesDB.GetAllCatInfos (PlayerData.PlayerProgressData.GetActualUniverse);
+		int countCatTypes = catInfos.Length;
+		float bonus;
+		for (int i = 0; i < countCatTypes; i++)
 		{
-			pBonus = UpgradeDB.GetBonusForCreature (i);
+			bonus = UpgradeDB.GetBonusForCreature (i);
 
 			// Every creature type but the last earns by the count owned; the last earns by the
 			// count opened in region 4.
-			if (i != pCountCatTypes - 1) {
+			if (i != countCatTypes - 1) {
                 //Коэф можно использовать для увеличения дохода от котиков
-            pCoinPerSecond += PlayerData.PlayerResourcesData.GetCountCatsById(i) * pDbCatItems[i].CoinPerSecond * pBonus;
+            coinsPerSecond += PlayerData.PlayerResourcesData.GetCountCatsById(i) * catInfos[i].CoinPerSecond * bonus;
             } else {
-				pCoinPerSecond += PlayerData.PlayerProgressData.GetCountOpenedCatsInRegion(4) * pDbCatItems[i].CoinPerSecond * pBonus;
+				coinsPerSecond += PlayerData.PlayerProgressData.GetCountOpenedCatsInRegion(4) * catInfos[i].CoinPerSecond * bonus;
 			}
 		}
-		PlayerData.PlayerResourcesData.CoinsPerSecond = pCoinPerSecond;
+		PlayerData.PlayerResourcesData.CoinsPerSecond = coinsPerSecond;
 	}
 
 

@@ -212,8 +212,8 @@ public class GuiController : MonoBehaviour {
 
 	public void OpenNoGoodsInformation(string text)
 	{
-		NoGoodsInformationPopup pPopup = (NoGoodsInformationPopup)OpenPopup(TypePopup.NoGoodsInformation);
-		pPopup.SetText(text);
+		NoGoodsInformationPopup popup = (NoGoodsInformationPopup)OpenPopup(TypePopup.NoGoodsInformation);
+		popup.SetText(text);
 	}
 
 	public void OpenStartCollectPopup(double coins)
@@ -238,11 +238,11 @@ public class GuiController : MonoBehaviour {
 
 	public void OpenMagnetForVideoPopup(Action onYes)
 	{
-		var p = OpenPopup(TypePopup.GetMagnetsForVideoPopupPrefab);
+		var popup = OpenPopup(TypePopup.GetMagnetsForVideoPopupPrefab);
 		// Removing first keeps the same callback from being subscribed twice when this popup is
 		// reused.
-		p.YesEvent -= onYes;
-		p.YesEvent += onYes;
+		popup.YesEvent -= onYes;
+		popup.YesEvent += onYes;
 	}
 
 	public void OpenRateUsPopup() 

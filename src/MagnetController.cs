@@ -123,21 +123,21 @@ public class MagnetController : MonoBehaviour
 	    {
 		    // Off-screen merge: picks a random id held by at least two Earth cats and merges the
 		    // first two items of that group.
-		    var group = PlayerData.PlayerResourcesData.GetCatsInRegion(RegionId.Earth)
+		    var sameIdGroups = PlayerData.PlayerResourcesData.GetCatsInRegion(RegionId.Earth)
 			    .GroupBy(x => x.Id)
 			    .Where(x => x.Count() >= 2)
 			    .OrderBy(x => Random.value);
 
         
-		    foreach (var x in group)
+		    foreach (var sameIdCats in sameIdGroups)
 		    {
-			    var count = x.Count();
+			    var count = sameIdCats.Count();
 			    if (count >= 2)
 			    {
-				    var r = x.ToArray();
+				    var catItems = sameIdCats.ToArray();
 
-				    CatDBItem catDbItem1 = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, r[0].Id + 1);
-				    CatDBItem catDbItem2 = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, r[0].Id);
+				    CatDBItem catDbItem1 = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, catItems[0].Id + 1);
+				    CatDBItem catDbItem2 = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, catItems[0].Id);
 				    
 				    if (catDbItem1.IdRegion != catDbItem2.IdRegion)
 				    {
@@ -151,11 +151,11 @@ public class MagnetController : MonoBehaviour
 				    
 				    canUseMagnet = false;
                 
-				    newCatId = r[0].Id + 1;
+				    newCatId = catItems[0].Id + 1;
 				    newPosition = CatsLifeZone.GetRandomVector2;
                 
-				    PlayerData.PlayerResourcesData.RemoveCat(r[0]);
-				    PlayerData.PlayerResourcesData.RemoveCat(r[1]);
+				    PlayerData.PlayerResourcesData.RemoveCat(catItems[0]);
+				    PlayerData.PlayerResourcesData.RemoveCat(catItems[1]);
 				    
 				    // In the Sweet region, results with id 6 or above go through CatsMerged, which
 				    // also shows the cloud and the cat.
@@ -223,8 +223,8 @@ public class MagnetController : MonoBehaviour
 	    CatDBItem catDbItem = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, newCatId);
 	    CatItem newCatItem = CreateNewCat(catDbItem);
 
-	    MergeCloudObjectScript mergeCloudPrefab = MergeCloudObjectsPool.GetMergeCloud();
-	    mergeCloudPrefab.Show(newCatItem.Position, catDbItem.ScaleFactor * Vector3.one);
+	    MergeCloudObjectScript mergeCloud = MergeCloudObjectsPool.GetMergeCloud();
+	    mergeCloud.Show(newCatItem.Position, catDbItem.ScaleFactor * Vector3.one);
 
 	    catController.ShowCat(newCatItem, true, false);
 

@@ -124,7 +124,7 @@ public class MoneyInformationPanel : MonoBehaviour
 
     private void RefreshUniverseLevel()
     {
-        var level = PlayerData.PlayerProgressData.GetLevelUniversity(PlayerData.PlayerProgressData.GetActualUniverse);
+        var level = PlayerData.PlayerProgressData.GetLevelUniverse(PlayerData.PlayerProgressData.GetActualUniverse);
         
         // Level 0 hides the world level panel.
         universeInfoObject.SetActive( level != 0);

@@ -78,7 +78,7 @@ public class OldMagnetController : MonoBehaviour {
         skeletonAnimationHole.gameObject.SetActive(true);
         skeletonAnimationHole.state.ClearTracks();
         skeletonAnimationHole.state.SetAnimation(0, "hole", false);
-        float unitDeltaTime = 0.3f;
+        float spinDuration = 0.3f;
         float delay = 0.6f;
         // Objects are handed back only after the whole sequence ends, so rotation and movement
         // stay under magnetParent until then.
@@ -89,22 +89,22 @@ public class OldMagnetController : MonoBehaviour {
             if (StepMagnetProcessEvent != null)
                 StepMagnetProcessEvent();
         });
-        magnetProcess.Append(DOVirtual.Float(0f, 5f, unitDeltaTime, value => { speed = value; }));
+        magnetProcess.Append(DOVirtual.Float(0f, 5f, spinDuration, value => { speed = value; }));
         magnetProcess.Append(DOVirtual.DelayedCall(delay, () => { }));
         for (int i = 0; i < catsInMagnetZone.Count; i++) {
             // Hide lasts 0.9 s, covering the spin-up plus the pull.
-            catsInMagnetZone[i].HideCat(unitDeltaTime + delay);
+            catsInMagnetZone[i].HideCat(spinDuration + delay);
             // Join attaches to the delay step appended above, so every pull runs at the same time
             // as that 0.6 s wait.
             magnetProcess.Join(catsInMagnetZone[i].transform.DOLocalMove(Vector3.zero, delay));
             magnetProcess.Join(catsInMagnetZone[i].transform.DOScale(Vector3.one * 0.1f, delay));
         }
         for (int i = 0; i < capsulesInMagnetZone.Count; i++) {
-            capsulesInMagnetZone[i].HideCapsule(unitDeltaTime + delay);
+            capsulesInMagnetZone[i].HideCapsule(spinDuration + delay);
             magnetProcess.Join(capsulesInMagnetZone[i].transform.DOLocalMove(Vector3.zero, delay));
             magnetProcess.Join(capsulesInMagnetZone[i].transform.DOScale(Vector3.one * 0.1f, delay));
         }
-        magnetProcess.Append(DOVirtual.Float(5f, 0f, unitDeltaTime, value => { speed = value; }));
+        magnetProcess.Append(DOVirtual.Float(5f, 0f, spinDuration, value => { speed = value; }));
     }
 
     /// <summary>

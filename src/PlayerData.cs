@@ -161,8 +161,7 @@ public class PlayerData
     {
         get
         {
-            float factor = 1 + 0.3f * PlayerProgressData.GetLevelUniversity(PlayerProgressData.GetActualUniverse);
-            return factor;
+            return 1 + 0.3f * PlayerProgressData.GetLevelUniverse(PlayerProgressData.GetActualUniverse);
         }
     }
 

@@ -21,7 +21,7 @@ public class PlayerProgressDataWrapper
 
     
 
-    #region Test
+    #region Regions and cats
     private void InitOpenedCatsRegion()
     {
         if (playerProgressData.OpenedCatsInRegion == null)
@@ -163,7 +163,7 @@ public class PlayerProgressDataWrapper
     {
         return (idUniverse < playerProgressData.LevelsOfUniverses.Count);
     }
-    public int GetLevelUniversity(int idUniverse)
+    public int GetLevelUniverse(int idUniverse)
     {
         return IsUniverseOpened(idUniverse) ? playerProgressData.LevelsOfUniverses[idUniverse] : 0;
     }

@@ -8,13 +8,13 @@ public static class QuaternionExtension {
     public static Quaternion RotateAround(Quaternion old, float angle, Vector3 axis) {
         float radians = angle * Mathf.Deg2Rad;
         // Half angle: 90 degrees gives sin 45 and cos 45, about 0.707 each.
-        float smallW = Mathf.Sin(radians / 2);
-        float bigW = Mathf.Cos(radians / 2);
+        float sinHalf = Mathf.Sin(radians / 2);
+        float cosHalf = Mathf.Cos(radians / 2);
 
-        old.x = axis.x != 0 ? axis.x * smallW : old.x;
-        old.y = axis.y != 0 ? axis.y * smallW : old.y;
-        old.z = axis.z != 0 ? axis.z * smallW : old.z;
-        old.w = bigW;
+        old.x = axis.x != 0 ? axis.x * sinHalf : old.x;
+        old.y = axis.y != 0 ? axis.y * sinHalf : old.y;
+        old.z = axis.z != 0 ? axis.z * sinHalf : old.z;
+        old.w = cosHalf;
 
         return old;
     }

@@ -20,11 +20,11 @@ public class SDouble {
     }
 
     public static implicit operator SDouble(double invalue) {
-        SDouble sInt = new SDouble();
+        SDouble result = new SDouble();
 
-        sInt.Value = invalue;
+        result.Value = invalue;
 
-        return sInt;
+        return result;
     }
 
     public static implicit operator double(SDouble invalue) {

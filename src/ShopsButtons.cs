@@ -14,7 +14,7 @@ public class ShopsButtons : MonoBehaviour
 
     public void Awake()
     {
-        if (PlayerData.PlayerProgressData.GetLevelUniversity(0) == 0)
+        if (PlayerData.PlayerProgressData.GetLevelUniverse(0) == 0)
         {
             buyMaxCreatureButton.gameObject.SetActive(
                 PlayerData.PlayerProgressData.IsTypeTutorialScenarioPassed(

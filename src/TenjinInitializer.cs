@@ -96,23 +96,23 @@ public class TenjinInitializer : MonoBehaviour
 		// Every call is repeated once for each API key.
 		for(int i = 0; i < keys.Length; i++)
 		{
-			BaseTenjin instance = Tenjin.getInstance(keys[i]);
+			BaseTenjin tenjin = Tenjin.getInstance(keys[i]);
 
 			if(firstTime)
 			{
 				if(Dordevel.DordevelLocator.getPlugin().CanShowPersonalizedAds)
 				{
-					instance.OptIn();
+					tenjin.OptIn();
 				}
 				else
 				{
-					instance.OptOut();
+					tenjin.OptOut();
 				}
 
 				Debug.Log("TJ optIn: " + Dordevel.DordevelLocator.getPlugin().CanShowPersonalizedAds);
 			}
 
-			instance.Connect();
+			tenjin.Connect();
 		}
 	}
 
@@ -129,9 +129,9 @@ public class TenjinInitializer : MonoBehaviour
 	{
 		for(int i = 0; i < keys.Length; i++)
 		{
-			BaseTenjin instance = Tenjin.getInstance(keys[i]);
+			BaseTenjin tenjin = Tenjin.getInstance(keys[i]);
 			// The Android path passes no transaction id but does pass a signature.
-			instance.Transaction(ProductId, CurrencyCode, Quantity, UnitPrice, null, Receipt, Signature);
+			tenjin.Transaction(ProductId, CurrencyCode, Quantity, UnitPrice, null, Receipt, Signature);
 		}
 	}
 
@@ -148,9 +148,9 @@ public class TenjinInitializer : MonoBehaviour
 	{
 		for(int i = 0; i < keys.Length; i++)
 		{
-			BaseTenjin instance = Tenjin.getInstance(keys[i]);
+			BaseTenjin tenjin = Tenjin.getInstance(keys[i]);
 			// The iOS path passes a transaction id but no signature.
-			instance.Transaction(ProductId, CurrencyCode, Quantity, UnitPrice, TransactionId, Receipt, null);
+			tenjin.Transaction(ProductId, CurrencyCode, Quantity, UnitPrice, TransactionId, Receipt, null);
 		}
 	}
 
@@ -162,15 +162,15 @@ public class TenjinInitializer : MonoBehaviour
 	{
 		for(int i = 0; i < keys.Length; i++)
 		{
-			BaseTenjin instance = Tenjin.getInstance(keys[i]);
+			BaseTenjin tenjin = Tenjin.getInstance(keys[i]);
 			// When value is null, the overload without a value is used.
 			if(value != null)
 			{
-				instance.SendEvent(name, value);
+				tenjin.SendEvent(name, value);
 			}
 			else
 			{
-				instance.SendEvent(name);
+				tenjin.SendEvent(name);
 			}
 		}
 	}

@@ -22,9 +22,9 @@ public class WikiPopup : FallAnimationPopup {
         // total.
         int openedCats = Mathf.Clamp(PlayerData.PlayerProgressData.GetCountOpenedCats(), 0, cats.Length);
         for (int i = 0; i < cats.Length; i++) {
-            Transform parent = Instantiate(wikiCatButtonPrefab, parentForCatButtons).transform;
-            parent.localScale = Vector3.one;
-            WikiCatButtonScript catButton = parent.GetComponent<WikiCatButtonScript>();
+            Transform buttonTransform = Instantiate(wikiCatButtonPrefab, parentForCatButtons).transform;
+            buttonTransform.localScale = Vector3.one;
+            WikiCatButtonScript catButton = buttonTransform.GetComponent<WikiCatButtonScript>();
             catButton.Init(i, i < openedCats, PressYes);
             openText.text = string.Format("{0} {1}/{2}", Localizator.Translate("open"), openedCats, cats.Length);
         }

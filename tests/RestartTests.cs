@@ -18,7 +18,7 @@ public class RestartTests : GameTest
 		Assert.Equal(0d, r.Coins);
 		Assert.Equal(35ul, r.Diamonds);
 		Assert.Equal(1, PlayerData.PlayerProgressData.GetCountOpenedCats());
-		Assert.Equal(1, PlayerData.PlayerProgressData.GetLevelUniversity(0));
+		Assert.Equal(1, PlayerData.PlayerProgressData.GetLevelUniverse(0));
 		Assert.Equal(1.3f, PlayerData.GetBonusCoinFactor);
 		GameHost.RunFrames(2f);
 		Assert.Equal(0, PlayerData.ActualRegion);
@@ -35,7 +35,7 @@ public class RestartTests : GameTest
 		Assert.StartsWith("failRestartGamePopup", popup.name);
 		popup.PressYes();
 		GameHost.RunFrames(2f);
-		Assert.Equal(0, PlayerData.PlayerProgressData.GetLevelUniversity(0));
+		Assert.Equal(0, PlayerData.PlayerProgressData.GetLevelUniverse(0));
 		Assert.Equal(27, PlayerData.PlayerProgressData.GetCountOpenedCats());
 		Assert.Single(PlayerData.PlayerResourcesData.GetCats());
 	}
