@@ -38,8 +38,7 @@ public static class Analitics
 	/// <returns>The new clear dictionary.</returns>
 	static Dictionary<string, object> GetNewClearDictionary()
 	{
-		Dictionary<string, object> eventProperties = new Dictionary<string, object>();
-		return eventProperties;
+		return new Dictionary<string, object>();
 	}
 
 	/// <summary>

@@ -63,7 +63,7 @@ public class BackGroundChangerScript : MonoBehaviour
             // Going to a higher region puts the old background first so the new one draws on top.
             // The new one starts five times too large and transparent, then shrinks to normal size
             // and fades in.
-            backGroundAboveTransfrom.transform.SetAsFirstSibling();
+            backGroundAboveTransfrom.SetAsFirstSibling();
             backGroundUnderImage.transform.localScale = Vector3.one * 5;
             backGroundUnderImage.color = backGroundAboveImage.color.SetAlpha(0);
             seq.Append(backGroundUnderTransfrom.DOScale(1, timeAnim));
@@ -79,7 +79,7 @@ public class BackGroundChangerScript : MonoBehaviour
     /// </summary>
     private void EndChange()
     {
-        backGroundAboveTransfrom.transform.SetAsLastSibling();
+        backGroundAboveTransfrom.SetAsLastSibling();
         backGroundAboveImage.sprite = backGroundUnderImage.sprite;
         backGroundUnderImage.color = backGroundAboveImage.color = Color.white;
 

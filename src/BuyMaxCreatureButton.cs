@@ -98,7 +98,7 @@ public class BuyMaxCreatureButton : MonoBehaviour
         // 0..allCats-2; for example, 10 opened cats gives ids 0..5.
         var idCat = Mathf.Clamp(countOpenedCats - 4, 1, allCatsInThisUniverse - 1) - 1;
 
-        var catDbItem = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, idCat);;
+        var catDbItem = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, idCat);
         var bestRating = 0f;
         var bestId = idCat;
         var countBought = 0;

@@ -47,8 +47,8 @@ public class CapsuleProgress : MonoBehaviour
     [ContextMenu("ShowAnim")]
     public void ShowAnimation()
     {
-        string nowTime = $"{10}s";
-        string timeBecome = $"{10}s";
+        string nowTime = "10s";
+        string timeBecome = "10s";
         float animTime = 0.7f;
 
         shineImage.color = shineImage.color.SetAlpha(0);

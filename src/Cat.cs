@@ -396,8 +396,7 @@ public class Cat : MonoBehaviour
             catsRenderingLogic.LevelText = PlayerData.PlayerProgressData.GetCountOpenedCatsInRegion(actualCatInfo.IdRegion).ToString();
         }
 
-        TypeAI currentTypeAIB = isLastCatInUniverse ? TypeAI.ProphetCat : TypeAI.WagonerCat;
-        SetNewCatAI(currentTypeAIB);
+        SetNewCatAI(isLastCatInUniverse ? TypeAI.ProphetCat : TypeAI.WagonerCat);
         TurnOnCatTapDragLogic();
     }
 

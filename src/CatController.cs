@@ -153,8 +153,7 @@ public class CatController : MonoBehaviour
         float minDistance = cats.Min(x => (x.GetPosition - whoAsks.GetPosition).sqrMagnitude);
         // Picks the first cat within 0.01 of the smallest squared distance, so ties go to list
         // order.
-        var resultCat = cats.First(x => Math.Abs((x.GetPosition - whoAsks.GetPosition).sqrMagnitude - minDistance) < 0.01f);
-        return resultCat;
+        return cats.First(x => Math.Abs((x.GetPosition - whoAsks.GetPosition).sqrMagnitude - minDistance) < 0.01f);
     }
 
     public void MergeStartHandler(Cat cat, Vector3 position)
@@ -167,7 +166,7 @@ public class CatController : MonoBehaviour
         {
             Id = nextCatId,
             IdRegion = catDbItem.IdRegion,
-            Position = (MyVector3) (isMergingWithLast ? (Vector3) CatsLifeZone.GetCenterOfZone : position)
+            Position = isMergingWithLast ? (Vector3) CatsLifeZone.GetCenterOfZone : position
         };
         if (isMergingWithLast)
         {
@@ -183,7 +182,7 @@ public class CatController : MonoBehaviour
         cat.MergeEndEvent += () =>
         {
             MergeCloudObjectScript cloud = MergeCloudObjectsPool.GetMergeCloud();
-            cloud.Show((Vector3) newCatItem.Position, catDbItem.ScaleFactor * Vector3.one);
+            cloud.Show(newCatItem.Position, catDbItem.ScaleFactor * Vector3.one);
 
             float extraRandom = UnityEngine.Random.Range(0f, 1f);
             // Progress plus 0.1; e.g. level 5 of 10 gives 0.6 and a chance of 0.21.

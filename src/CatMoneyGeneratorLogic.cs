@@ -37,13 +37,13 @@ public class CatMoneyGeneratorLogic : IDisposable
         {
             float sum = 0;
             
-            while (CatMoneyGeneratorLogic.addedCoins.Count > 0)
+            while (addedCoins.Count > 0)
             {
                 // Entries are appended in increasing Time order, so the first entry still in the
                 // window ends the scan.
-                if (CatMoneyGeneratorLogic.addedCoins.First.Value.Time < Time.time - 1)
+                if (addedCoins.First.Value.Time < Time.time - 1)
                 {
-                    CatMoneyGeneratorLogic.addedCoins.RemoveFirst();
+                    addedCoins.RemoveFirst();
                 }
                 else
                 {
@@ -51,7 +51,7 @@ public class CatMoneyGeneratorLogic : IDisposable
                 }
             }
 
-            foreach (var addedCoin in CatMoneyGeneratorLogic.addedCoins)
+            foreach (var addedCoin in addedCoins)
             {
                 sum += addedCoin.Value;
             }

@@ -115,10 +115,8 @@ public class CatShopElem : MonoBehaviour
         // The diamond option is shown only while the ad button is hidden.
         diamondCanvasGroup.gameObject.SetActive(willShowCrystallsButton && !(adsButton.activeSelf));
 
-        var interactable = isEnoughMoney;
-
         moneyCanvasGroup.blocksRaycasts =
-            moneyCanvasGroup.interactable = interactable;
+            moneyCanvasGroup.interactable = isEnoughMoney;
 
         moneyCanvasGroup.alpha = !isEnoughMoney ? 0.5f : 1;
     }
@@ -215,9 +213,7 @@ public class CatShopElem : MonoBehaviour
 
     private int GetDiamondsPriceForCat(int basePriceDiamond, int countBought)
 	{
-        int priceDiamond = basePriceDiamond + (int)(InflationDiamondPrice * countBought);
-
-        return priceDiamond;
+        return basePriceDiamond + (int)(InflationDiamondPrice * countBought);
 	}
 
     /// <summary>

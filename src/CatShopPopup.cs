@@ -92,8 +92,6 @@ public class CatShopPopup : FallAnimationPopup
             return;
         }
 
-        CatShopElem catShowElem = elem;
-
         switch (typeMoney)
         {
             case TypeMoney.Free:
@@ -102,7 +100,7 @@ public class CatShopPopup : FallAnimationPopup
                 DordevelLocator.getPlugin().ShowRewardedVideoAd(() =>
                 {
                     Analitics.AdsShowFreeCat(elem.GetIdCat);
-                    CatBoughtHandler(catShowElem);
+                    CatBoughtHandler(elem);
                 }, null);
 
                 break;
@@ -110,18 +108,18 @@ public class CatShopPopup : FallAnimationPopup
             case TypeMoney.Coin:
             {
                 // The purchase is recorded only when RemoveMoney reports the balance was taken.
-                if (PlayerData.PlayerResourcesData.RemoveMoney(catShowElem.GetCoinsPrice, TypeMoney.Coin))
+                if (PlayerData.PlayerResourcesData.RemoveMoney(elem.GetCoinsPrice, TypeMoney.Coin))
                 {
-                    PlayerData.PlayerProgressData.CatWasBought(catShowElem.GetIdCat,TypeMoney.Coin);
+                    PlayerData.PlayerProgressData.CatWasBought(elem.GetIdCat,TypeMoney.Coin);
                     PlayerData.PlayerStatisticData.PlayerStatisticData.ValueOfBoughtCatsForCoins++;
                     GuiController.Instance.MainGameWindow.RefreshAttentions();
-                    catShowElem.RefreshAfterBought();
-                    Analitics.TryBuyCat(TypeMoney.Coin, catShowElem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(catShowElem.GetIdCat, TypeMoney.Coin), true);
-                    CatBoughtHandler(catShowElem);
+                    elem.RefreshAfterBought();
+                    Analitics.TryBuyCat(TypeMoney.Coin, elem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(elem.GetIdCat, TypeMoney.Coin), true);
+                    CatBoughtHandler(elem);
                 }
                 else
                 {
-                    Analitics.TryBuyCat(TypeMoney.Coin, catShowElem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(catShowElem.GetIdCat, TypeMoney.Coin), false);
+                    Analitics.TryBuyCat(TypeMoney.Coin, elem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(elem.GetIdCat, TypeMoney.Coin), false);
                     CallNoCoinsPopup();
                 }
 
@@ -129,18 +127,18 @@ public class CatShopPopup : FallAnimationPopup
             }
             case TypeMoney.Diamond:
             {
-                if (PlayerData.PlayerResourcesData.RemoveMoney((ulong)catShowElem.GetDiamondPrice, TypeMoney.Diamond))
+                if (PlayerData.PlayerResourcesData.RemoveMoney((ulong)elem.GetDiamondPrice, TypeMoney.Diamond))
                 {
-                    PlayerData.PlayerProgressData.CatWasBought(catShowElem.GetIdCat,TypeMoney.Diamond);
+                    PlayerData.PlayerProgressData.CatWasBought(elem.GetIdCat,TypeMoney.Diamond);
                     PlayerData.PlayerStatisticData.PlayerStatisticData.ValueOfBoughtCatsForDiamonds++;
                     GuiController.Instance.MainGameWindow.RefreshAttentions();
-                    catShowElem.RefreshAfterBought();
-                    Analitics.TryBuyCat(TypeMoney.Diamond, catShowElem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(catShowElem.GetIdCat, TypeMoney.Diamond), true);
-                    CatBoughtHandler(catShowElem);
+                    elem.RefreshAfterBought();
+                    Analitics.TryBuyCat(TypeMoney.Diamond, elem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(elem.GetIdCat, TypeMoney.Diamond), true);
+                    CatBoughtHandler(elem);
                 }
                 else
                 {
-                    Analitics.TryBuyCat(TypeMoney.Diamond, catShowElem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(catShowElem.GetIdCat, TypeMoney.Diamond), false);
+                    Analitics.TryBuyCat(TypeMoney.Diamond, elem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(elem.GetIdCat, TypeMoney.Diamond), false);
                     CallNoDiamondsPopup();
                 }
 

@@ -86,7 +86,7 @@ public class ChangeRegionLogic
 			if (catItem.Position == null)
 			{
 				var isMergingWithLast = CatsAndUniversesDB.IsLastCatInUniverse(PlayerData.PlayerProgressData.GetActualUniverse, CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, catItem.Id));
-				catItem.Position = (MyVector3) (Vector3) (isMergingWithLast ? CatsLifeZone.GetCenterOfZone : CatsLifeZone.GetRandomVector2);
+				catItem.Position = (Vector3) (isMergingWithLast ? CatsLifeZone.GetCenterOfZone : CatsLifeZone.GetRandomVector2);
 			}
 			catController.ShowCat(catItem, false);
 		}

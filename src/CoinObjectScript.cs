@@ -48,7 +48,7 @@ public class CoinObjectScript : MonoBehaviour {
         // once the animation starts.
         this.coinInfoGameObject.SetActive(false);
         this.coinsText.text = string.Format("+{0}", GameHelper.FormatPrice(coins, true));
-        this.coinsText.color = isX2Effect ? new Color(0, 1, 00, 1f) : Color.white.SetAlpha(1f);
+        this.coinsText.color = isX2Effect ? Color.green : Color.white;
         // Shifts the group by half the difference between the text width and the icon width, so
         // icon and label sit centred together.
         this.coinInfoTranform.localPosition = new Vector3((this.coinsText.preferredWidth - this.coinIcoRectTransform.rect.width)/2f, 0f, 0f);

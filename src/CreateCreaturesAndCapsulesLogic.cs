@@ -26,7 +26,7 @@ public class CreateCreaturesAndCapsulesLogic
 		CapsuleItem capsuleItem = new CapsuleItem
 		{
 			Index = PlayerData.PlayerProgressData.GetNextIndexCapsule, 
-			Position = (MyVector3)(Vector3)CatsLifeZone.GetRandomVector2
+			Position = (Vector3)CatsLifeZone.GetRandomVector2
 		};
 		PlayerData.PlayerResourcesData.AddNewCapsule(capsuleItem);
 
@@ -34,7 +34,7 @@ public class CreateCreaturesAndCapsulesLogic
 		// change is under way.
 		if (PlayerData.ActualRegion == 0 && !GameController.Instance.IsChangingRegion)
 		{
-			capsuleController.SendCapsule(capsuleItem.Index, (Vector3)capsuleItem.Position, true);
+			capsuleController.SendCapsule(capsuleItem.Index, capsuleItem.Position, true);
 		}
 	}
 
@@ -48,14 +48,14 @@ public class CreateCreaturesAndCapsulesLogic
 			// A capsule without a saved position gets a random one and is stored again so it keeps
 			// that spot.
 			var isNew = capsuleItem.Position == null;
-			capsuleItem.Position = (MyVector3)(isNew ? (Vector3)CatsLifeZone.GetRandomVector2 : (Vector3)capsuleItem.Position);
+			capsuleItem.Position = isNew ? (Vector3)CatsLifeZone.GetRandomVector2 : (Vector3)capsuleItem.Position;
 
 			if (isNew)
 			{
 				badCapsules.Add(capsuleItem);
 			}
 
-			capsuleController.SendCapsule(capsuleItem.Index, (Vector3)capsuleItem.Position, false);
+			capsuleController.SendCapsule(capsuleItem.Index, capsuleItem.Position, false);
 		}
 
 		for (int i = 0; i < badCapsules.Count; i++)
@@ -78,7 +78,7 @@ public class CreateCreaturesAndCapsulesLogic
 
 		// A capsule always hatches a level 0 cat.
 		int idNewCat = 0;
-		CreateCat(idNewCat, (Vector3)capsuleItem.Position, false);
+		CreateCat(idNewCat, capsuleItem.Position, false);
 	}
 
 	public void CreateCat(int idNewCat, Vector3 position, bool willShowLight)
@@ -87,7 +87,7 @@ public class CreateCreaturesAndCapsulesLogic
 		{
 			Id = idNewCat,
 			IdRegion = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, idNewCat).IdRegion,
-			Position = (MyVector3)position,
+			Position = position,
 			IsShowedLight = !willShowLight
 		};
 

@@ -60,10 +60,9 @@ public class GOStack<T> where T : Component
         var newObject = newGameObject.GetComponent<T>();
         objects.AddLast(newObject);
 
-        var lastPromo = objects.Last.Value;
         // New objects start inactive so Get can find them as free.
         newObject.gameObject.SetActive(false);
 
-        return objects.Last.Value;
+        return newObject;
     }
 }

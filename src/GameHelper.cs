@@ -29,7 +29,7 @@ public static class GameHelper
 	/// <param name="willShowDouble">If set to <c>true</c> will show double.</param>
 	public static string FormatPrice(double value, bool willShowDouble = true)
 	{
-        string priceString = string.Empty;
+        string priceString;
         string format = willShowDouble ? "{0:0.00}{1}" : "{0:0.##}{1}";
         // The top tier divides by 999999999999 and not by 10^12. For example, 2e12 is shown as
         // "2.00T".

@@ -100,8 +100,7 @@ public class GuiController : MonoBehaviour {
 
 	public T GetActivePopup<T>() where T: BasePopup
 	{
-		BasePopup pPopup = activePopups.FirstOrDefault(x => x is T);
-		return (T)pPopup;
+		return (T)activePopups.FirstOrDefault(x => x is T);
 	}
 
 	public void SetBlockOfMainCanvas(bool value, bool canClickGameObjects = true)
@@ -150,7 +149,7 @@ public class GuiController : MonoBehaviour {
 	public void OpenCatsShopPopup()
 	{
 		// The first opening of the shop never shows an interstitial; later ones may.
-		if (((PlayerData.PlayerStatisticData.CountOpenedCatsShop == 0)) == false) {
+		if (PlayerData.PlayerStatisticData.CountOpenedCatsShop != 0) {
 
 			if (WazzappsLocator.getPlugin().IsInterstitialLoaded && AdsBehaviour.CanShowInterstitial) {
 
@@ -199,15 +198,13 @@ public class GuiController : MonoBehaviour {
 	public BasePopup OpenNoCoinsPopup()
 	{
 		guiUnblurController.SetUnblurMoneyInformation ();
-		BasePopup pPopup = OpenPopup(TypePopup.NoCoins);
-		return pPopup;
+		return OpenPopup(TypePopup.NoCoins);
 	}
 
 	public BasePopup OpenNoDiamondsPopup()
 	{
 		guiUnblurController.SetUnblurMoneyInformation ();
-		BasePopup pPopup = OpenPopup(TypePopup.NoDiamonds);
-		return pPopup;
+		return OpenPopup(TypePopup.NoDiamonds);
 	}
 
 	public void OpenNoGoodsInformation(string text)
@@ -298,7 +295,7 @@ public class GuiController : MonoBehaviour {
 	{
 		guiUnblurController.SetUnblurMoneyInformation ();
 		// As with the cats shop, the first opening skips the interstitial.
-		if (((PlayerData.PlayerStatisticData.CountOpenedUpgradeShop == 0)) == false) {
+		if (PlayerData.PlayerStatisticData.CountOpenedUpgradeShop != 0) {
 			if (WazzappsLocator.getPlugin().IsInterstitialLoaded && AdsBehaviour.CanShowInterstitial) {
 				if (PlayerData.PlayerResourcesData.NoAds == false) {
 					

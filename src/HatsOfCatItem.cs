@@ -10,8 +10,6 @@ public class HatsOfCatItem
 
     public HatsOfCatItem()
     {
-        List<int> list = new List<int>();
-        list.Add(0);
-        BoughtHats = list;
+        BoughtHats = new List<int> { 0 };
     }
 }

@@ -36,12 +36,10 @@ public class MegaCatAILogic : BaseAILogic
     {
         base.StartWalkProcess();
         
-        float newPositionY;
-
         // Snaps to the zone's centre X before the vertical move.
         CatTransform.localPosition = CatTransform.localPosition.SetX(CatsLifeZone.GetCenterOfZone.x);
 
-        newPositionY = CatTransform.localPosition.y > 0 ? CatsLifeZone.GetMinYPositionOfSafeLifeZone : CatsLifeZone.GetMaxYPositionOfSafeLifeZone;
+        float newPositionY = CatTransform.localPosition.y > 0 ? CatsLifeZone.GetMinYPositionOfSafeLifeZone : CatsLifeZone.GetMaxYPositionOfSafeLifeZone;
 
         // Duration scales with the distance from y = 0 over the safe zone's height. For example, y
         // = 2 with edges at -2 and 2 gives 5*2/4 = 2.5 s.

@@ -128,7 +128,7 @@ public class MoneyInformationPanel : MonoBehaviour
         
         // Level 0 hides the world level panel.
         universeInfoObject.SetActive( level != 0);
-        universeInfoText.text = $"{string.Format(Dordevel.Localizator.Translate("universe_level"), level)}";
+        universeInfoText.text = string.Format(Dordevel.Localizator.Translate("universe_level"), level);
 
     }
 }

@@ -62,7 +62,6 @@ public class MoneyVisual : MonoBehaviour
     /// </summary>
     public static Tween GetLerpTextTween(float time, List<DataForAnimateValues> data, Action<float> stepMethod = null)
     {
-        var localData = data;
         var localStepMethod = stepMethod ?? (value => { });
 
         return DOVirtual.Float(0, 1, time, value =>
@@ -71,7 +70,7 @@ public class MoneyVisual : MonoBehaviour
 
             for (int i = 0; i < data.Count; i++)
             {
-                data[i].moneyVisual.SetValue(Mathf.FloorToInt(Mathf.Lerp(localData[i].ValueFrom, localData[i].ValueTo, value)), localData[i].moneyVisual.valueMoney.color);
+                data[i].moneyVisual.SetValue(Mathf.FloorToInt(Mathf.Lerp(data[i].ValueFrom, data[i].ValueTo, value)), data[i].moneyVisual.valueMoney.color);
             }
         });
     }

@@ -27,16 +27,16 @@ public class PlayerResourcesDataWrapper
     {
         this.playerResourcesData = playerResourcesData;
         // A negative saved balance is clamped to zero before it is copied into sCoins below.
-        if (((PlayerResourcesData) playerResourcesData).Money < 0)
+        if (playerResourcesData.Money < 0)
         {
-            ((PlayerResourcesData) playerResourcesData).Money = 0;
+            playerResourcesData.Money = 0;
         }
 
         // A counter of zero is treated as unset, so the first id handed out by GetNewUniqueIdOfCat
         // is 1.
-        if (((PlayerResourcesData) playerResourcesData).CatUniqIdCounter == 0)
+        if (playerResourcesData.CatUniqIdCounter == 0)
         {
-            ((PlayerResourcesData) playerResourcesData).CatUniqIdCounter = 1;
+            playerResourcesData.CatUniqIdCounter = 1;
         }
 
         sCoins = playerResourcesData.Money;

@@ -28,7 +28,7 @@ public class ProgressBar : MonoBehaviour
     /// </summary>
     public void SetFillAmount(float targetAmount)
     {
-        targetAmount = value = shineFillImage.fillAmount = fillImage.fillAmount = targetAmount;
+        value = shineFillImage.fillAmount = fillImage.fillAmount = targetAmount;
         shineFillImage.color = shineFillImage.color.SetAlpha(0f);
     }
 

@@ -37,7 +37,7 @@ public class RegionButtonsController : MonoBehaviour
     {
         // Zero buttons hides the whole controller; otherwise only the first numberOfButtons
         // buttons stay visible.
-        gameObject.SetActive(numberOfButtons == 0 ? false : true);
+        gameObject.SetActive(numberOfButtons != 0);
         for(int i = 0; i < regionButtons.Length; i++)
         {
             regionButtons[i].gameObject.SetActive(i < numberOfButtons);

@@ -65,19 +65,16 @@ public static class SaveController
 
     public static T LoadPrefData<T>(string prefKey)
     {
-        string temp = string.Empty;
         if (!HasSaveGame(prefKey))
         {
             return default(T);
         }
 
-        temp = SPlayerPrefs.GetString(prefKey, string.Empty);
+        string temp = SPlayerPrefs.GetString(prefKey, string.Empty);
         using (MemoryStream mStream = new MemoryStream(Convert.FromBase64String(temp)))
         {
             BinaryFormatter bFormatter = new BinaryFormatter();
-            T returnObject = (T)bFormatter.Deserialize(mStream);
-
-            return returnObject;
+            return (T)bFormatter.Deserialize(mStream);
         }
     }
 

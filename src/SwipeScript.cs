@@ -37,7 +37,7 @@ public class SwipeScript : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndD
         else
         {
             // Snaps the component to -1 or 1 so the switch below can match it exactly.
-            delta = delta.SetX((float)Math.Sign(delta.x));
+            delta = delta.SetX(Math.Sign(delta.x));
         }
 
         if (delta.y > -RoundValue && delta.y < RoundValue)
@@ -46,7 +46,7 @@ public class SwipeScript : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndD
         }
         else
         {
-            delta = delta.SetY((float)Math.Sign(delta.y));
+            delta = delta.SetY(Math.Sign(delta.y));
         }
 
         RefreshCurrentSwipe(delta);
