@@ -132,13 +132,13 @@ public class AmplitudeLoader : MonoBehaviour
 
 		if(isTestDevice)
 		{
-			SPlayerPrefs.SetBool("AmplitudePossibilitySend", true);
+			SPlayerPrefs.SetBool(Constants.AmplitudePossibilitySendIdSaveKey, true);
 		}
 
 		// A stored decision is reused, so whether analytics is allowed is decided once per device.
-		if(SPlayerPrefs.HasKey("AmplitudePossibilitySend"))
+		if(SPlayerPrefs.HasKey(Constants.AmplitudePossibilitySendIdSaveKey))
 		{
-			PlayerData.IsAnaliticsAvailable = SPlayerPrefs.GetBool("AmplitudePossibilitySend");
+			PlayerData.IsAnaliticsAvailable = SPlayerPrefs.GetBool(Constants.AmplitudePossibilitySendIdSaveKey);
 		}
 		else
 		{
@@ -152,7 +152,7 @@ public class AmplitudeLoader : MonoBehaviour
 			}
 			else
 			{
-				SPlayerPrefs.SetBool("AmplitudePossibilitySend", false);
+				SPlayerPrefs.SetBool(Constants.AmplitudePossibilitySendIdSaveKey, false);
 				PlayerData.IsAnaliticsAvailable = false;
 			}
 		}
@@ -172,9 +172,9 @@ public class AmplitudeLoader : MonoBehaviour
 		// initialised.
 		if(id == string.Empty)
 		{
-			if(SPlayerPrefs.HasKey("amplitudeId"))
+			if(SPlayerPrefs.HasKey(Constants.AmplitudeIdSaveKey))
 			{
-				id = SPlayerPrefs.GetString("amplitudeId");
+				id = SPlayerPrefs.GetString(Constants.AmplitudeIdSaveKey);
 			}
 			else
 			{
@@ -183,7 +183,7 @@ public class AmplitudeLoader : MonoBehaviour
 		}
 
 		// The id is cached so a later launch that fails the download can still initialise.
-		SPlayerPrefs.SetString("amplitudeId", id);
+		SPlayerPrefs.SetString(Constants.AmplitudeIdSaveKey, id);
 
 		Amplitude.Instance.logging = false;
 		Amplitude.Instance.init(id);
@@ -204,8 +204,8 @@ public class AmplitudeLoader : MonoBehaviour
 	{
 		bool success = true;
 
-		SPlayerPrefs.SetBool("AmplitudePossibilitySend", success);
-		PlayerData.IsAnaliticsAvailable = SPlayerPrefs.GetBool("AmplitudePossibilitySend");
+		SPlayerPrefs.SetBool(Constants.AmplitudePossibilitySendIdSaveKey, success);
+		PlayerData.IsAnaliticsAvailable = SPlayerPrefs.GetBool(Constants.AmplitudePossibilitySendIdSaveKey);
 
 		ContinueInitingAmplitude(id);
 

@@ -28,7 +28,7 @@ public class BackGroundChangerScript : MonoBehaviour
     /// updated. Without animation it only shows the current region's sprite. It never calls
     /// EndChange and never fires BackGroundChangedEvent.
     /// </summary>
-    public void StartChangeRegion(int idNewRegion, bool withAnim = false, float timeAnim = 0.5f)
+    public void StartChangeRegion(int idNewRegion, bool withAnim = false, float timeAnim = Constants.TimeOfChangingBackgrounds)
     {
         var fromBackGroundSprite = CatsAndUniversesDB.GetSpriteOfRegionInUniverse(PlayerData.PlayerProgressData.GetActualUniverse, PlayerData.ActualRegion);
         var toBackGroundSprite = CatsAndUniversesDB.GetSpriteOfRegionInUniverse(PlayerData.PlayerProgressData.GetActualUniverse, idNewRegion);

@@ -160,7 +160,7 @@ public class BuyMaxCreatureButton : MonoBehaviour
         // the tutorial.
         var count = catInfo.DbItem.IdRegion != 0 ? 0 : PlayerData.PlayerResourcesData.GetCountCapsules;
         count += PlayerData.PlayerResourcesData.GetCountCatsByRegion(catInfo.DbItem.IdRegion);
-        if (count >= 16 && !TutorialController.Instance.IsTutorialActive())
+        if (count >= Constants.MaxNumberOfObjectsInRegion && !TutorialController.Instance.IsTutorialActive())
         {
             GuiController.Instance.OpenNoRoomPopup(catInfo.Id);
             return;

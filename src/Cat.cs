@@ -556,7 +556,7 @@ public class Cat : MonoBehaviour
         CatDBItem nextCat = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, GetId + 1);
         // A merge that leads into another region is refused when that region already holds 16 or
         // more creatures, and the no-room popup shows instead.
-        if (nextCat.IdRegion != actualCatInfo.IdRegion && PlayerData.PlayerResourcesData.GetCountCatsByRegion(nextCat.IdRegion) >= 16)
+        if (nextCat.IdRegion != actualCatInfo.IdRegion && PlayerData.PlayerResourcesData.GetCountCatsByRegion(nextCat.IdRegion) >= Constants.MaxNumberOfObjectsInRegion)
         {
             GuiController.Instance.OpenNoRoomPopup(GetId + 1);
             return;

@@ -15,10 +15,8 @@ public class CreateCreaturesAndCapsulesLogic
 	public bool CanCreateCapsule()
 	{
 		// Region 0 holds capsules and cats together, capped at 16.
-		bool canCreate = true;
-		canCreate &= PlayerData.PlayerResourcesData.GetCountCapsules + PlayerData.PlayerResourcesData.GetCountCatsByRegion(0) <
-		             Constants.MaxNumberOfObjectsInRegion;
-		return canCreate;
+		return PlayerData.PlayerResourcesData.GetCountCapsules + PlayerData.PlayerResourcesData.GetCountCatsByRegion(0) <
+		       Constants.MaxNumberOfObjectsInRegion;
 	}
 
 	public void CreateNewCapsule()

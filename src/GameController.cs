@@ -149,7 +149,7 @@ public class GameController : MonoBehaviour {
 		int countAllCatsAndCapsules = PlayerData.PlayerResourcesData.GetCountCapsules + PlayerData.PlayerResourcesData.GetCountCatsByRegion(0);
 		// The field holds 16 capsules and region-0 creatures together; a full field yields an
 		// upper bound at or below zero, so no capsules are made.
-		countNewCapsules = Mathf.Clamp (countNewCapsules, 0, 16 - countAllCatsAndCapsules);
+		countNewCapsules = Mathf.Clamp (countNewCapsules, 0, Constants.MaxNumberOfObjectsInRegion - countAllCatsAndCapsules);
 		for (int i = 0; i < countNewCapsules; i++) {
 			createCreaturesAndCapsulesLogic.CreateNewCapsule ();
 		}
@@ -179,7 +179,7 @@ public class GameController : MonoBehaviour {
 				if (divider <= 0) {
 					divider = 0;
 				}
-				timer.SetCurrentProgress((float)(countSeconds2xTime + divider) / (float)Constants.DoubleCoinsTime, TimeController.Instance.GetCurrentTime ());
+				timer.SetCurrentProgress((float)(countSeconds2xTime + divider) / Constants.DoubleCoinsTime, TimeController.Instance.GetCurrentTime ());
 			}
 		}
 

@@ -72,7 +72,7 @@ public class GuiController : MonoBehaviour {
 		};
 
 		backGroundChangerScript.Init ();
-		backGroundChangerScript.StartChangeRegion (0, false, 0.5f);
+		backGroundChangerScript.StartChangeRegion (0, false, Constants.TimeOfChangingBackgrounds);
 
 		activePopups = new List<BasePopup> (5);
 
@@ -137,7 +137,7 @@ public class GuiController : MonoBehaviour {
 				EndChangeRegionEvent();
 			}
 		};
-		backGroundChangerScript.StartChangeRegion(idRegion, true, 0.5f);
+		backGroundChangerScript.StartChangeRegion(idRegion, true, Constants.TimeOfChangingBackgrounds);
 
 		if (StartChangeRegionEvent != null)
 		{
@@ -145,7 +145,7 @@ public class GuiController : MonoBehaviour {
 		}
 	}
 		
-	#region Оpening popups
+	#region Opening popups
 	public void OpenCatsShopPopup()
 	{
 		// The first opening of the shop never shows an interstitial; later ones may.

@@ -28,9 +28,9 @@ public class InitSceneScript : MonoBehaviour
 		
 		// Any stored music volume other than 0 or 0.5 is forced to 0.5, so music is either off or
 		// at half level.
-		if (PlayerData.MusicVolume != 0f && PlayerData.MusicVolume != 0.5f)
+		if (PlayerData.MusicVolume != 0f && PlayerData.MusicVolume != Constants.MusicVolumeMax)
 		{
-			PlayerData.MusicVolume = 0.5f;
+			PlayerData.MusicVolume = Constants.MusicVolumeMax;
 		}
 
 		MainMusicController.Volume = PlayerData.MusicVolume;

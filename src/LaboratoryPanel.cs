@@ -13,7 +13,7 @@ public class LaboratoryPanel : MonoBehaviour
    public void Init()
    {
 
-      wikiButton.SetActivityOfButton(PlayerData.PlayerProgressData.IsTypeTutorialScenarioPassed(3));
+      wikiButton.SetActivityOfButton(PlayerData.PlayerProgressData.IsTypeTutorialScenarioPassed((int)TypeTutorialScenario.X2EffectTutorialIsPassed));
       
    }
 

@@ -20,7 +20,7 @@ public class LockedRegionPopup : FallAnimationPopup
         // Example: with 3 opened regions this reads region 2; with 4 of its creatures open,
         // remaining is 3 and sprite index 2 is shown.
         int region = PlayerData.PlayerProgressData.GetCountOpenedRegions - 1;
-        int remaining = 6 - PlayerData.PlayerProgressData.GetCountOpenedCatsInRegion(region) + 1;
+        int remaining = Constants.CatsInEachRegion - PlayerData.PlayerProgressData.GetCountOpenedCatsInRegion(region) + 1;
         numberImage.sprite = numbers[remaining - 1];
     }
 }

@@ -85,7 +85,7 @@ public class MagnetController : MonoBehaviour
 		
 		    if (catDbItem1.IdRegion != catDbItem2.IdRegion)
 		    {
-			    if (PlayerData.PlayerResourcesData.GetCountCatsByRegion(catDbItem1.IdRegion) >= 16)
+			    if (PlayerData.PlayerResourcesData.GetCountCatsByRegion(catDbItem1.IdRegion) >= Constants.MaxNumberOfObjectsInRegion)
 			    {
 				    return merged;
 			    }
@@ -141,7 +141,7 @@ public class MagnetController : MonoBehaviour
 				    
 				    if (catDbItem1.IdRegion != catDbItem2.IdRegion)
 				    {
-					    if (PlayerData.PlayerResourcesData.GetCountCatsByRegion(catDbItem1.IdRegion) >= 16)
+					    if (PlayerData.PlayerResourcesData.GetCountCatsByRegion(catDbItem1.IdRegion) >= Constants.MaxNumberOfObjectsInRegion)
 					    {
 						    // Returns at once rather than trying another group, so one full target
 						    // region blocks the whole off-screen merge.

@@ -82,12 +82,12 @@ public class MainGameWindow : MonoBehaviour
 
         // The lock button sits at the index after the opened regions; with five or more opened it
         // is hidden (-1), and with one opened it goes at index 0.
-        regionButtonsController.ShowLockButton(count <= 5 ? count - 1 : -1);
+        regionButtonsController.ShowLockButton(count <= Constants.MaxNumberOfRegion ? count - 1 : -1);
 
         regionButtonsController.SetActiveRegionButton(PlayerData.ActualRegion, false);
 
         // The restart button shows only in the fifth region (index 4).
-        regionButtonsController.ShowRestartGameButton(PlayerData.ActualRegion + 1 == 5);
+        regionButtonsController.ShowRestartGameButton(PlayerData.ActualRegion + 1 == Constants.MaxNumberOfRegion);
     }
 
     public void TryChangeRegion(int idRegion)

@@ -41,7 +41,7 @@ public class NewCatPopup : FallAnimationPopup
     private Image imageIconRegion;
     [Header("Settings of popup window")]
     [SerializeField] 
-    private Sprite[] iconsOfRegions = new Sprite[5];
+    private Sprite[] iconsOfRegions = new Sprite[Constants.MaxNumberOfRegion];
     [SerializeField] 
     private Sprite[] iconsOfAges = new Sprite[4];
     [SerializeField] 
@@ -85,7 +85,7 @@ public class NewCatPopup : FallAnimationPopup
     {
         // When the region is not complete, or the second part is already shown, OK closes;
         // otherwise the first press only cross-fades to the new-age part.
-        if (changePartOfWindow > 0.9f || openedCats != 6)
+        if (changePartOfWindow > 0.9f || openedCats != Constants.CatsInEachRegion)
         {
             PressYes();
             return;
@@ -119,9 +119,9 @@ public class NewCatPopup : FallAnimationPopup
         // as just completed and triggers the new-age part.
         openedCats = PlayerData.PlayerProgressData.GetCountOpenedCatsInRegion(idRegion) - 1;
         if (openedCats == 0)
-            openedCats = 6;
+            openedCats = Constants.CatsInEachRegion;
 
-        int remaining = 6 - openedCats;
+        int remaining = Constants.CatsInEachRegion - openedCats;
         remainCreaturesToUnlockAge.text = string.Format("{0} {1}", remaining,
             Localizator.Translate("openNewAgeName" + idRegion, SystemLanguage.Unknown));
         ChangePartOfWindow(0f);
@@ -157,7 +157,7 @@ public class NewCatPopup : FallAnimationPopup
         seq.Append(imageCat.transform.DOScale(Vector3.one * 0.9f, 0.4f));
         seq.Append(imageCat.transform.DOScale(Vector3.one, 0.4f));
 
-        if (openedCats != 6)
+        if (openedCats != Constants.CatsInEachRegion)
             return;
 
         Analitics.RegionWasOpened(idRegion);
@@ -194,7 +194,7 @@ public class NewCatPopup : FallAnimationPopup
         }));
 
 
-        if (openedCats != 6)
+        if (openedCats != Constants.CatsInEachRegion)
             return;
         
         Sequence seqAnimForCat = DOTween.Sequence();
@@ -221,7 +221,7 @@ public class NewCatPopup : FallAnimationPopup
         // deactivated at close.
         diamondAnimObject.transform.SetParent(transform.parent);
         diamondAnimObject.transform.SetAsLastSibling();
-        if (openedCats != 6)
+        if (openedCats != Constants.CatsInEachRegion)
             return;
         creatureAnimObject.transform.SetParent(transform.parent);
         creatureAnimObject.transform.SetAsLastSibling();

@@ -14,7 +14,7 @@ public class OfferContinueX2Popup : FallAnimationPopup {
     /// </summary>
     void AdRewardShowedHandler() {
         Analitics.AdsShowDoubleCoins(1);
-        TimeController.Instance.CreateTimer<TimerObject>(TypeTimer.DoubleCoinsTimer, (int)Constants.DoubleCoinsTime);
+        TimeController.Instance.CreateTimer<TimerObject>(TypeTimer.DoubleCoinsTimer, Constants.DoubleCoinsTime);
         GuiController.Instance.OpenDoubleCoinsPopup();
         PlayerData.Save();
         Close();

@@ -61,28 +61,28 @@ public class PlayerData
     private static void LoadAndCheckSave()
     {
         //-----------------------------if no save, try sync from icloude ------------
-        if (!SaveController.HasSaveGame("Data"))
+        if (!SaveController.HasSaveGame(Constants.PrefsSaveKey))
         {
             if(Dordevel.PlayerPrefsICloud.IsCloudEnabled())
                 Dordevel.PlayerPrefsICloud.ReadFromCloud();
         }
 
         //-----------------------------if no save, make new--------------------------
-        if (!SaveController.HasSaveGame("Data"))
+        if (!SaveController.HasSaveGame(Constants.PrefsSaveKey))
         {
             instance.playerSave = new SaveData();
             SetDefaultSettings(instance.playerSave);
         }
         else
         {
-            SaveData tempSave = SaveController.LoadPrefData<SaveData>("Data");
+            SaveData tempSave = SaveController.LoadPrefData<SaveData>(Constants.PrefsSaveKey);
             if (tempSave.SaveCount != 0)
             {
                 //if from cloud - get actual, compare with simple
                 if(Dordevel.PlayerPrefsICloud.IsCloudEnabled())
                     Dordevel.PlayerPrefsICloud.ReadFromCloud();
 
-                SaveData tempICloudSave = SaveController.LoadPrefData<SaveData>("Data");
+                SaveData tempICloudSave = SaveController.LoadPrefData<SaveData>(Constants.PrefsSaveKey);
                 instance.playerSave = GetActualSave(tempSave, tempICloudSave);
                 instance.playerSave.UpdateSave();
             }
@@ -97,8 +97,8 @@ public class PlayerData
 
     private static void SetDefaultSettings(SaveData saves)
     {
-        saves.SoundVolume = 1;
-        saves.MusicVolume = 0.5f;
+        saves.SoundVolume = Constants.SoundVolumeMax;
+        saves.MusicVolume = Constants.MusicVolumeMax;
 
         saves.ResourcesData.Diamonds = 5;
 
@@ -126,7 +126,7 @@ public class PlayerData
         instance.playerSave.LastSave = DateTime.Now;
         instance.playerSave.LastSaveSynchronized = TimeController.Instance.GetCurrentTime();
         instance.playerSave.SaveCount++;
-        SaveController.SavePrefData<SaveData>("Data", instance.playerSave);
+        SaveController.SavePrefData<SaveData>(Constants.PrefsSaveKey, instance.playerSave);
 
         if(Dordevel.PlayerPrefsICloud.IsCloudEnabled())
             Dordevel.PlayerPrefsICloud.SaveToCloud();

@@ -28,7 +28,7 @@ public class PlayerProgressDataWrapper
         {
             RegionInfo regionInfo = new RegionInfo();
             regionInfo.OpenedCats.Add(new OpenedCatInfo());
-            playerProgressData.OpenedCatsInRegion = new List<RegionInfo>(5) { regionInfo };
+            playerProgressData.OpenedCatsInRegion = new List<RegionInfo>(Constants.MaxNumberOfRegion) { regionInfo };
         }
     }
 
@@ -87,7 +87,7 @@ public class PlayerProgressDataWrapper
 
     public bool IsCatOpened(int idCat, int idCatRegion)
     {
-        int limit = idCatRegion * 6 - 1;
+        int limit = idCatRegion * Constants.CatsInEachRegion - 1;
         return IsRegionOpened(idCatRegion) && (playerProgressData.OpenedCatsInRegion[idCatRegion].OpenedCats.Count + limit >= idCat);
     }
 
@@ -99,7 +99,7 @@ public class PlayerProgressDataWrapper
     public bool IsCatBoughtInStore(int idCat)
     {
         int idRegion = Mathf.FloorToInt(idCat/6f);
-        int idCatInRegion = idCat - (idRegion * 6);
+        int idCatInRegion = idCat - (idRegion * Constants.CatsInEachRegion);
         return playerProgressData.OpenedCatsInRegion[idRegion].OpenedCats[idCatInRegion].IsBoughtInStore;
     }
 
@@ -130,14 +130,14 @@ public class PlayerProgressDataWrapper
     public bool IsCatShowedInWiki(int idCat)
     {
         int idRegion = Mathf.FloorToInt(idCat/6f);
-        int idCatInRegion = idCat - (idRegion * 6);
+        int idCatInRegion = idCat - (idRegion * Constants.CatsInEachRegion);
         return playerProgressData.OpenedCatsInRegion[idRegion].OpenedCats[idCatInRegion].IsShowedInWiki;
     }
 
     public void SetCatAsShowedInWiki(int idCat)
     {
         int idRegion = Mathf.FloorToInt(idCat/6f);
-        int idCatInRegion = idCat - (idRegion * 6);
+        int idCatInRegion = idCat - (idRegion * Constants.CatsInEachRegion);
         playerProgressData.OpenedCatsInRegion[idRegion].OpenedCats[idCatInRegion].IsShowedInWiki = true;
     }
 
@@ -255,7 +255,7 @@ public class PlayerProgressDataWrapper
         playerProgressData.OpenedCatsInRegion.Clear();
         RegionInfo regionInfo = new RegionInfo();
         regionInfo.OpenedCats.Add(new OpenedCatInfo());
-        playerProgressData.OpenedCatsInRegion = new List<RegionInfo>(5) { regionInfo };
+        playerProgressData.OpenedCatsInRegion = new List<RegionInfo>(Constants.MaxNumberOfRegion) { regionInfo };
 
         playerProgressData.CountOfBoughtCatsForMoney.Clear();
 
@@ -292,7 +292,7 @@ public class PlayerProgressDataWrapper
         }
 
         int idRegion = Mathf.FloorToInt(idCat / 6f);
-        int idCatInRegion = idCat - (idRegion * 6);
+        int idCatInRegion = idCat - (idRegion * Constants.CatsInEachRegion);
         playerProgressData.OpenedCatsInRegion[idRegion].OpenedCats[idCatInRegion].IsBoughtInStore = true;
     }
 

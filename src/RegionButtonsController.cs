@@ -7,7 +7,7 @@ public class RegionButtonsController : MonoBehaviour
     private CanvasGroup canvasGroup;
 
     [SerializeField]
-    private RegionButton[] regionButtons = new RegionButton[5];
+    private RegionButton[] regionButtons = new RegionButton[Constants.MaxNumberOfRegion];
     [SerializeField]
     private LockRegionProgressButton lockButton;
     [SerializeField]
@@ -22,7 +22,7 @@ public class RegionButtonsController : MonoBehaviour
     [SerializeField]
     private Transform arrow;
     [SerializeField]
-    private Sprite[] regionIcons = new Sprite[5];
+    private Sprite[] regionIcons = new Sprite[Constants.MaxNumberOfRegion];
 
     private Tween glowingTween;
 
@@ -103,7 +103,7 @@ public class RegionButtonsController : MonoBehaviour
             return;
         }
 
-        if (PlayerData.PlayerResourcesData.GetCountCapsules + PlayerData.PlayerResourcesData.GetCountCatsByRegion(0) >= 16)
+        if (PlayerData.PlayerResourcesData.GetCountCapsules + PlayerData.PlayerResourcesData.GetCountCatsByRegion(0) >= Constants.MaxNumberOfObjectsInRegion)
         {
             // Analytics fire only when the alert goes from hidden to shown, so a repeated check
             // does not report twice.

@@ -80,7 +80,7 @@ public static class SaveController
 
     public static void DeleteSaveGame()
     {
-        SPlayerPrefs.DeleteKey("Data");
+        SPlayerPrefs.DeleteKey(Constants.PrefsSaveKey);
     }
 
     public static bool GetBool(string key, bool defaultValue)

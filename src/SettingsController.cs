@@ -30,7 +30,7 @@ public class SettingsController : MonoBehaviour
 	public void ToggleSound()
 	{
         // Sound switches between 0 and full volume 1.
-        PlayerData.SoundVolume = PlayerData.SoundVolume > 0 ? 0 : 1;
+        PlayerData.SoundVolume = PlayerData.SoundVolume > 0 ? 0 : Constants.SoundVolumeMax;
 		SoundController.Volume = PlayerData.SoundVolume;
 		Show();
 	}
@@ -38,7 +38,7 @@ public class SettingsController : MonoBehaviour
 	public void ToggleMusic()
 	{
 		// Music switches between 0 and 0.5, so turning it on always restores half volume.
-		PlayerData.MusicVolume = PlayerData.MusicVolume > 0 ? 0 : 0.5f;
+		PlayerData.MusicVolume = PlayerData.MusicVolume > 0 ? 0 : Constants.MusicVolumeMax;
 		MainMusicController.Volume = PlayerData.MusicVolume;
 		Show();
 	}

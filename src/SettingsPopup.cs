@@ -19,14 +19,14 @@ public class SettingsPopup : FallAnimationPopup {
 
     public void ToggleSound() {
         // Sound is a toggle between 0 and 1; any positive volume counts as on.
-        PlayerData.SoundVolume = PlayerData.SoundVolume > 0 ? 0 : 1;
+        PlayerData.SoundVolume = PlayerData.SoundVolume > 0 ? 0 : Constants.SoundVolumeMax;
         SoundController.Volume = PlayerData.SoundVolume;
         Refresh();
     }
 
     public void ToggleMusic() {
         // Music toggles between 0 and 0.5, not 1.
-        PlayerData.MusicVolume = PlayerData.MusicVolume > 0 ? 0 : 0.5f;
+        PlayerData.MusicVolume = PlayerData.MusicVolume > 0 ? 0 : Constants.MusicVolumeMax;
         MainMusicController.Volume = PlayerData.MusicVolume;
         Refresh();
     }

@@ -8,7 +8,7 @@ public static class SoundController
 {
     private static GameObject audioObject;
     private static AudioSource source;
-    private static float volume = 1f;
+    private static float volume = Constants.SoundVolumeMax;
 
     /// <summary>
     /// Volume of every sound: 0 (off) or 1.
