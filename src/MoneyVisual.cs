@@ -8,6 +8,9 @@ using Object = UnityEngine.Object;
 [ExecuteInEditMode]
 public class MoneyVisual : MonoBehaviour
 {
+    private static readonly System.Globalization.NumberFormatInfo SpaceGroupFormat =
+        new System.Globalization.NumberFormatInfo { NumberGroupSeparator = " " };
+
     [SerializeField]
     private Sprite coinSprite;
     [SerializeField]
@@ -31,7 +34,7 @@ public class MoneyVisual : MonoBehaviour
     public void SetValue(int value, Color? colorText = null)
     {
         // Whole numbers grouped in thousands with a space, e.g. 12345 shows "12 345".
-        valueMoney.text = value.ToString("#,0", new System.Globalization.NumberFormatInfo { NumberGroupSeparator = " " });
+        valueMoney.text = value.ToString("#,0", SpaceGroupFormat);
         valueMoney.color = !colorText.HasValue ? Color.white : colorText.Value;
     }
 
